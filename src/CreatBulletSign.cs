@@ -1,0 +1,29 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Drops a marker on the ground below the bullet while it is active.
+/// </summary>
+public class CreatBulletSign : MonoBehaviour
+{
+    public GameObject bulletSignObj;
+
+    private GameObject bulletSign;
+
+    private void OnEnable()
+    {
+        RaycastHit hit;
+        // Casts up to 100 units straight down onto scene layers; with no ground hit no marker is
+        // spawned.
+        if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100, (int)Data.self.sceneLayerMask))
+        {
+            bulletSign = Data.self.objectPool.SetSpawn(bulletSignObj, hit.point, Quaternion.identity, null, true);
+        }
+    }
+
+    private void OnDisable()
+    {
+        // Runs even when no marker was spawned.
+        Pool.SetRecycleOrDestroy(bulletSign);
+    }
+}

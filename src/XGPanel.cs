@@ -1,0 +1,157 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Same flow as XCPanel for a different bundle. OpenPanel must set isPopOther before activation,
+/// because OnEnable reads it.
+/// </summary>
+public class XGPanel : MonoBehaviour
+{
+    [SerializeField] private int SdkId;
+    public GameObject close;
+    public GameObject buy;
+    private bool isPopOther;
+
+    private void Awake()
+    {
+        EventTriggerListener.Get(close).SetEventHandle(EnumTouchEventType.OnClick, Back);
+        EventTriggerListener.Get(buy).SetEventHandle(EnumTouchEventType.OnClick, BuyBag);
+    }
+
+    private void OnEnable()
+    {
+        // Pauses only while the game panel is up. OnDisable unpauses under the same check, so both
+        // must see the same game-panel state.
+        if (UiMgr.Self.gamePanel.gameObject.activeSelf) TimeScale.SetPause(true);
+
+        // Pushes a back handler. OnDisable removes the last entry, so this handler must still be
+        // on top at close.
+        UiMgr.Self.PanelAction.Add(() => { Back(this.gameObject, null); });
+
+        if (!isPopOther) Data.self.SetPlaySpeakAC(UiMgr.Self.BagAudioClip);
+    }
+
+    private void OnDisable()
+    {
+        if (UiMgr.Self.gamePanel.gameObject.activeSelf) TimeScale.SetPause(false);
+
+        if(UiMgr.Self.PanelAction.Count >= 1)
+            UiMgr.Self.PanelAction.RemoveAt(UiMgr.Self.PanelAction.Count - 1);
+    }
+
+    private void BuyBag(GameObject _listener, object _args, params object[] _params)
+    {
+        var pageLog = new PageLog();
+        pageLog.type = 2;
+        pageLog.OriPage = "小果土豪礼包界面";
+        pageLog.GoalPage = "购买按钮";
+        pageLog.remark = UiMgr.Self.uId;
+        Logment.self.setPageGoto(pageLog);
+
+        Buy();
+        Data.self.SetPlayEffectAC(UiMgr.Self.uiBtnAudioClip[1]);
+    }
+
+    private void Buy()
+    {
+        // The grant, charge log and close all run only in the success callback.
+        Payment.self.SetBuy(SdkId, () =>
+        {
+            DataProcess();
+
+            var chargeLog = new ChargeLog(SdkId, 0);
+            Logment.self.setCharge(chargeLog);
+
+            this.gameObject.SetActive(false);
+        });
+    }
+
+    /// <summary>
+    /// Static grant for this bundle. A level already above 0 is kept, while coins and diamonds
+    /// stack on every call.
+    /// </summary>
+    public static void DataProcess()
+    {
+        if (Data.self._savePlayers[2].level <= 0) Data.self._savePlayers[2].level = 1;
+
+        if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf && !UiMgr.Self.gamePanel.gameObject.activeSelf)
+        {
+            UiMgr.Self.PlayBuyAudio(2);
+            UiMgr.Self.roleSelectPanel.movePlayer.ShowRole(2, false);
+        }
+
+        Data.self._savePlayers[2].isHaveWing = true;
+        Data.self._savePlayers[2].saveWeapons[1].isHave = true;
+        Data.self._savePlayers[2].saveWeapons[2].isHave = true;
+        Data.self.saveCoin += 15000;
+        Data.self.saveDiamond += 50;
+        if (Data.self.savePetLevels[2] < 1) Data.self.savePetLevels[2] = 1;
+        // Captured before savePetI changes. A pet is spawned in game only if none was active
+        // (negative index).
+        var lastPetI = Data.self.curPetI;
+        Data.self.savePetI = 2;
+        Data.self.saveXiaoguoBag = true;
+        Data.self.addSP(Data.Temp_SP.XG);
+        Data.self.addSP(Data.Temp_SP.PT);
+        Data.self.SetSaveData();
+
+        if (UiMgr.Self.gamePanel.gameObject.activeSelf && lastPetI < 0)
+        {
+            Data.self.curPetI = Data.self.savePetI;
+            (Instantiate(Data.self.pets[Data.self.curPetI].gameObject) as GameObject).GetComponent<Pet>().SetShowBody(true);
+        }
+
+        if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
+            UiMgr.Self.roleSelectPanel.bagsCtl.SetBagShow();
+        else if (UiMgr.Self.weaponSelectPanel.gameObject.activeSelf) UiMgr.Self.weaponSelectPanel.bagsCtl.SetBagShow();
+    }
+
+    private void Back(GameObject _listener, object _args, params object[] _params)
+    {
+        this.gameObject.SetActive(false);
+
+        if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf && isPopOther)
+        {
+            Data.self.SetPlaySpeakAC(UiMgr.Self.SelectAudioClip);
+            UiMgr.Self.roleSelectPanel.movePlayer.ShowRole(GetBestPlayer());
+        }
+
+        if (isPopOther) UiMgr.Self.ShowGift(false);
+    }
+
+    /// <summary>
+    /// Highest slot with level of at least 1, checked from 2 down to 0; returns 0 when none
+    /// qualify.
+    /// </summary>
+    private int GetBestPlayer()
+    {
+        for (var i = 2; i >= 0; i--)
+        {
+            if (Data.self._savePlayers[i].level < 1) continue;
+
+            return i;
+        }
+
+        return 0;
+    }
+
+    public void OpenPanel()
+    {
+        OpenPanel(true);
+    }
+
+    public void OpenPanel(bool isPopOther)
+    {
+        // Set before SetActive(true) so OnEnable reads the new value.
+        this.isPopOther = isPopOther;
+
+        var pageLog = new PageLog();
+        pageLog.type = 2;
+        pageLog.OriPage = UiMgr.Self.GetCurPage();
+        pageLog.GoalPage = "小果土豪礼包";
+        pageLog.remark = UiMgr.Self.uId;
+        Logment.self.setPageGoto(pageLog);
+
+        this.gameObject.SetActive(true);
+    }
+}
