@@ -1,5 +1,4 @@
 using UnityEngine;
-using Predefine;
 public class AnZhi : MonoBehaviour {
     public static AnZhi self; 
 

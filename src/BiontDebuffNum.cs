@@ -1,5 +1,4 @@
 using UnityEngine;
-using AttributeTool;
 
 //此腳本用於存放不同的Debuff所佔的等級
 [System.Serializable]

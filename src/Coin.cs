@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using AttributeTool;
 
 //用於遊戲中控制獲得金幣後金幣的運動和消失
 public class Coin : MonoBehaviour

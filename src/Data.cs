@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Logic.Define;
-using AttributeConfig;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class Data : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using KV;
-using AttributeTool;
 
 [System.Serializable]
 public class DebuffEffect
@@ -8,30 +7,30 @@ public class DebuffEffect
     public DeBuff Debuff;
 
     /// <summary>
-    /// Hidden when Debuff is NULL, so only real debuffs show an effect and duration.
+    /// Hidden when Debuff is Null, so only real debuffs show an effect and duration.
     /// </summary>
-    [VisibilityWithEnum("Debuff", false, (int)DeBuff.NULL)]
+    [VisibilityWithEnum("Debuff", false, (int)DeBuff.Null)]
     public GameObject effect;
 
-    [VisibilityWithEnum("Debuff", false, (int)DeBuff.NULL)]
+    [VisibilityWithEnum("Debuff", false, (int)DeBuff.Null)]
     public float debuffTm;
 
     /// <summary>
-    /// Shown only for 潑火, together with the random range given by reducingNumMin and
+    /// Shown only for Firing, together with the random range given by reducingNumMin and
     /// reducingNumMax.
     /// </summary>
-    [VisibilityWithEnum("Debuff", true, (int)DeBuff.潑火)]
+    [VisibilityWithEnum("Debuff", true, (int)DeBuff.Firing)]
     public float intervalTm; //間隔時間
 
     /// <summary>
-    /// Shown only for 潑冰.
+    /// Shown only for Forzen.
     /// </summary>
-    [VisibilityWithEnum("Debuff", true, (int)DeBuff.潑冰)]
+    [VisibilityWithEnum("Debuff", true, (int)DeBuff.Forzen)]
     public float reducingNum;
 
-    [VisibilityWithEnum("Debuff", true, (int)DeBuff.潑火)]
+    [VisibilityWithEnum("Debuff", true, (int)DeBuff.Firing)]
     public int reducingNumMin; //用來設定亂數的最小數
 
-    [VisibilityWithEnum("Debuff", true, (int)DeBuff.潑火)]
+    [VisibilityWithEnum("Debuff", true, (int)DeBuff.Firing)]
     public int reducingNumMax; //用來設定亂數的最大數
 }

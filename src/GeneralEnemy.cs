@@ -748,7 +748,7 @@ public class GeneralEnemy : Enemy
 		SetCheckData ();
 	}
 
-	public override void SetReceiveAttack (int attack, Vector3 force, bool isCrit = false, hurtEffectType hurtType = hurtEffectType.Physical, DeBuff deBuff = DeBuff.Null)
+	public override void SetReceiveAttack (int attack, Vector3 force, bool isCrit = false, hurtEffectType hurtType = hurtEffectType.Normal, DeBuff deBuff = DeBuff.Null)
 	{
 		// Hits on an enemy that is already at or below 0 HP are ignored, so it cannot die twice.
 		if (curHp <= 0)

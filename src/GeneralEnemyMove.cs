@@ -25,7 +25,7 @@ public class GeneralEnemyMove : MonoBehaviour{
             // Chasing overrides retreat: the mode follows the sign of the z gap, Front when the
             // target is ahead.
             if (this.myEnemy.isSearchForTarget)
-                this.myEnemy.curMoveMode = this.myEnemy.targetTF.position.z > this.myEnemy.myTF.position.z ? GeneralEnemy.MoveMode.Front : GeneralEnemy.MoveMode.Back;
+                this.myEnemy.curMoveMode = this.myEnemy.targetTF.position.z > this.myEnemy.myTF.position.z ? GeneralEnemy.MoveMode.Right : GeneralEnemy.MoveMode.Left;
             else if (this.myEnemy.isRetreat) {
                 // Retreat keeps the current mode until the z gap reaches RetreatDistance, then
                 // picks a fresh move.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using Runnings.CharacterAttack;
 
 public class GrabEnemy: MonoBehaviour //扔近战敌人
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AttributeTool;
 using KV;
 
 //此腳本用於存放不同的硬幣等級所以不同的硬幣被攻擊特效

@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
-using CodeStage.AntiCheat.Detectors;
-using CodeStage.AntiCheat.Examples;
 
 public class MovieData : MonoBehaviour
 {

@@ -961,7 +961,7 @@ public class NormalEnemy : Enemy {
 	}
 
 
-	public override void SetReceiveAttack (int attack, Vector3 force, bool isCrit,hurtEffectType hurtType = hurtEffectType.body, DeBuff deBuff = DeBuff.Null,bool isAddForceToBoss = true)
+	public override void SetReceiveAttack (int attack, Vector3 force, bool isCrit,hurtEffectType hurtType = hurtEffectType.Normal, DeBuff deBuff = DeBuff.Null,bool isAddForceToBoss = true)
 	{
         // Bosses cannot be hurt before they reach the lane, and no enemy can be hurt during the
         // death animation.

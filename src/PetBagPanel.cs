@@ -126,7 +126,7 @@ public class PetBagPanel : MonoBehaviour
     }
 
 	//关闭面板
-	void Back(GameObject _listener, object _args, params object[] _params)
+	void Back(GameObject _listener, object _args = null, params object[] _params)
 	{
 		gameObject.SetActive(false);
         // A popped-up pack hands control back to the gift flow when closed.

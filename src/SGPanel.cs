@@ -125,7 +125,7 @@ public class SGPanel : MonoBehaviour
     }
 
 	//关闭面板
-	void Back(GameObject _listener, object _args, params object[] _params)
+	void Back(GameObject _listener, object _args = null, params object[] _params)
 	{
 		gameObject.SetActive(false);
 

@@ -90,7 +90,7 @@ public class SPPanel : MonoBehaviour {
         }
     }
 	//关闭面板
-	void Back(GameObject _listener, object _args, params object[] _params)
+	void Back(GameObject _listener, object _args = null, params object[] _params)
 	{
 		gameObject.SetActive(false);
 	}

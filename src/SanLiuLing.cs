@@ -1,5 +1,4 @@
 using UnityEngine;
-using Predefine;
 public class SanLiuLing : MonoBehaviour
 {
 

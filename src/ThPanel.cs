@@ -76,7 +76,7 @@ public class ThPanel : MonoBehaviour
     }
 
 	//关闭面板
-	void Back(GameObject _listener, object _args, params object[] _params)
+	void Back(GameObject _listener, object _args = null, params object[] _params)
 	{
         gameObject.SetActive(false);
 

@@ -488,7 +488,7 @@ public class UiMgr : MonoBehaviour
 	/// Fills the images left to right with the number's decimal digits. Images past the digit count
 	/// are hidden; isCell hides or shows the parent cell instead of the image itself.
 	/// </summary>
-	public void SetImageNumber(int number, Image[] images, NumSpriteEnum numSpriteEnum, bool isCell, bool isShowZero)
+	public void SetImageNumber(int number, Image[] images, NumSpriteEnum numSpriteEnum, bool isCell = false, bool isShowZero = false)
 	{
 		// The digit count comes from the string form, so a negative number counts its '-' sign.
 		// The digits are then taken from the negative remainders.

@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DragonBones;
 using DG.Tweening;
 using UnityEngine.UI;
 using System;
-using InitializeType;
-using Spine.Unity;
 
 namespace GamePanel {
 

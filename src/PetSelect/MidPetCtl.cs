@@ -428,7 +428,7 @@ namespace PetSelect
                     log.ConsumeCardNum = 1;
                     log.consumeDiamond = diamondCost;
                     log.consumeItem = "3_48_5_" + ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId + "_" + Data.self._savePlayers[Data.self.curPlayerI].level + "_1";
-                    log.uiPos = LogUiPos.petSelect;
+                    log.uiPos = (int)LogUiPos.pet;
                     Logment.self.setConsumeLog(log);
                 }
                 Data.self.SetSaveData();

@@ -73,7 +73,7 @@ namespace PetSelect
 
         void ShowAD(GameObject _listener, object _args, params object[] _params)
         {
-            ADMgr.ShowVideo(ADPos.VideoDiamond补充, () =>
+            ADMgr.ShowVideo(-3, () =>
             {
                 // The rewarded video grants a flat 10 diamonds and saves right away.
                 Data.self.saveDiamond += 10;

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using MitaTor;
-using MitaTor.Events;
-using GMGSDK;
 
 namespace Start
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using MitaTor;
-using MitaTor.Events;
 using UnityEngine.UI;
-using GMGSDK;
 
 namespace Start
 {

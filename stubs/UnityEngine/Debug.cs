@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Debug (engine): log lines to the console.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogException(Exception e) { Console.Error.WriteLine(e); }
+    }
+
+    public static class Gizmos
+    {
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+}
