@@ -16,7 +16,8 @@ public static class LoadUIScene
     public static void Build()
     {
         shared.Clear();
-        prefabs = Root("Prefabs").transform;   // 预制体：不在场景里运行
+        prefabs = Root("Prefabs").transform;   // 预制体：不在场景里运行，是资源，换场景也在
+        UnityEngine.Object.DontDestroyOnLoad(prefabs);
 
         GameObject main = Root("UiMgr");
         Child(main.transform, "ObjectPool").AddComponent<Pool>();

@@ -35,7 +35,7 @@ public static partial class SceneData
         ui.PlayerProperty = new UiMgr.playerProperty[4];
         ui.playerWeaponCosts = new UiMgr.PlayerWeaponCost[4];
         ui.RolesPre = new Transform[4];
-        ui.FruitPre = new Transform[4];
+        ui.FruitPre = new Transform[3];   // 灵动足没有果宝
         for (int p = 0; p < 4; p++)
         {
             GameObject go = LoadUIScene.Prefab("Player" + p, typeof(Rigidbody), typeof(CapsuleCollider));
@@ -70,12 +70,11 @@ public static partial class SceneData
             var cost = new UiMgr.PlayerWeaponCost { oneWeaponCosts = new UiMgr.OneWeaponCost[4] };
             for (int w = 0; w < 4; w++)
             {
-                cost.oneWeaponCosts[w] = new UiMgr.OneWeaponCost { UpgradeCosts = new int[30] };
-                for (int l = 0; l < 30; l++) cost.oneWeaponCosts[w].UpgradeCosts[l] = 500 + 100 * l;
+                cost.oneWeaponCosts[w] = new UiMgr.OneWeaponCost { UpgradeCosts = new[] { 800, 30, 50, 80 } };   // 1级升2级用金币，之后用钻石，5级满
             }
             ui.playerWeaponCosts[p] = cost;
             ui.RolesPre[p] = LoadUIScene.Prefab("Role" + p).transform;
-            ui.FruitPre[p] = LoadUIScene.Prefab("Fruit" + p).transform;
+            if (p < 3) ui.FruitPre[p] = LoadUIScene.Prefab("Fruit" + p).transform;
         }
 
         // 宠物：5个
@@ -86,10 +85,10 @@ public static partial class SceneData
             GameObject go = LoadUIScene.Prefab("Pet" + i);
             Pet pet = go.AddComponent<Pet>();
             pet.id = i;
-            pet.buffs = new[] { new Buff { type = (Buff.Type)(i % 4), numBase = 10, numAddWithLevel = 5 } };
+            pet.buffs = new[] { new Buff { type = Buff.Type.MaxHp, numBase = 100, numAddWithLevel = 20 }, new Buff { type = Buff.Type.Attack, numBase = 10, numAddWithLevel = 5 } };
             LoadUIScene.Fill(pet, go.transform, 1);
             data.pets[i] = pet;
-            ui.upPetCost[i] = new upPetNeedCost { coinBase = 1000, coinAddWithLevel = 200, petFoodBase = 5, diamondBase = 50, costCliff = 1, maxLevel = 10 };
+            ui.upPetCost[i] = new upPetNeedCost { coinBase = 1000, coinAddWithLevel = 200, petFoodBase = 5, diamondBase = 50, costCliff = 1.5f, maxLevel = 15 };
         }
 
         // 关卡：30个，每3关一个Boss
@@ -127,6 +126,13 @@ public static partial class SceneData
         foreach (int id in new[] { 1, 2, 3, 4, 5, 29 })
             TextChild(LoadUIScene.Child(ui.mallCenter.transform, "goods" + id, true).transform, "Text");
         LoadUIScene.Child(ui.mallCenter.transform, "close", true);
+        // 飘字提示的预制体
+        GameObject word = LoadUIScene.Child(prefabs, "ShowWordTips", true);
+        word.AddComponent<CanvasGroup>();
+        ShowWordTips tips = word.AddComponent<ShowWordTips>();
+        tips.thisTF = (RectTransform)word.transform;
+        tips.wordTip = TextChild(word.transform, "Text");
+        ui.panelShowTips.showWordTips = word;
 
         SetStart(ui, data);
         SetRole(ui, data);

@@ -60,16 +60,7 @@ public class ChapterMgr : MonoBehaviour
     /// </summary>
     public IEnumerator SetLoadMainChapter(int chapterI)
     {
-        Chapter chapter = mainChapters[chapterI];
-        Data.self.curChapterI = chapterI;
-        Data.self.curChapterMode = ChapterMode.Main;
-        Data.self.curGameMode = GameMode.Run;
-        Data.self.curEnemyLevelI = chapter.enemyLevelI;
-        Data.self.isBossChapter = chapter.isBoss;
-        Data.self.SetInitData();
-        UiMgr.Self.gameBgAudioClip = chapter.bgAC;
-
-        //重新开始时先清除上一局
+        //重新开始时先清除上一局（上一局的房间销毁前还会运行一帧，本局数据在它之后设置）
         if (curMapTF)
         {
             Destroy(curMapTF.gameObject);
@@ -83,6 +74,15 @@ public class ChapterMgr : MonoBehaviour
             Destroy(Pet.self.gameObject);
         }
         yield return null;
+
+        Chapter chapter = mainChapters[chapterI];
+        Data.self.curChapterI = chapterI;
+        Data.self.curChapterMode = ChapterMode.Main;
+        Data.self.curGameMode = GameMode.Run;
+        Data.self.curEnemyLevelI = chapter.enemyLevelI;
+        Data.self.isBossChapter = chapter.isBoss;
+        Data.self.SetInitData();
+        UiMgr.Self.gameBgAudioClip = chapter.bgAC;
 
         curMapTF = chapter.mapObj ? (Instantiate(chapter.mapObj) as GameObject).transform : new GameObject("Chapter" + (chapterI + 1)).transform;
         PlayerRunProgress progress = UiMgr.Self.gamePanel.playerRunProgress;

@@ -94,7 +94,7 @@ public class Pet : Biont {
             bodyEffect.gameObject.SetActive(false);
             animator.updateMode = AnimatorUpdateMode.Normal;
             skill.gameObject.SetActive(true);
-        }, 1.5f);
+        }, 1.5f, true);
     }
 
     [System.Serializable]

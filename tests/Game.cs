@@ -14,6 +14,7 @@ public static class Game
     public static void Start(string prefsPath = null)
     {
         EngineHost.Reset();
+        TimeScale.SetTimeNormal();   // 游戏的静态暂停计数：新进程里是0
         EngineHost.PrefsPath = prefsPath;
         errors = new StringWriter();
         Console.SetError(errors);

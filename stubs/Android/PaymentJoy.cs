@@ -55,6 +55,6 @@ namespace com.joym.PaymentSdkV2
         // 没有退出对话框
         public static void exitGame(AndroidJavaObject activity) { }
 
-        public static string getaboutstr() { return string.Empty; }
+        public static string getaboutstr() { return "单机版 1.0"; }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
 
         public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.LoadScene(name); }
-
     }
 
     public static class Screen

@@ -12,7 +12,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : PropertyAttribute { }
     public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public class TextAreaAttribute : PropertyAttribute
+    {
+        public TextAreaAttribute() { }
+        public TextAreaAttribute(int minLines, int maxLines) { }
+    }
     public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
@@ -20,9 +24,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        internal Type type0, type1;
-        public RequireComponent(Type requiredComponent) { type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { type0 = requiredComponent; type1 = requiredComponent2; }
+        internal Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 }
 

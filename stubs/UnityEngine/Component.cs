@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (engine): owner object, enabled, coroutines, Invoke.
-using System;
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (engine): owner object, enabled, coroutines.
 using System.Collections;
 
 namespace UnityEngine

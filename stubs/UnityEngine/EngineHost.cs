@@ -38,14 +38,30 @@ namespace UnityEngine
 
         public static void Click(GameObject go)
         {
+            if (!go.activeInHierarchy) { Step(); return; }
+            // a tap: the finger is down for one frame
             var data = new PointerEventData();
             Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Step();
             Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
             Step();
         }
 
-        // like the event system: the handlers on the object, or on its nearest ancestor that has one
+        // a finger kept on go: PointerDown now, PointerUp at Release, frames run in between
+        public static void Press(GameObject go)
+        {
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData()));
+            Step();
+        }
+
+        public static void Release(GameObject go)
+        {
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData()));
+            Step();
+        }
+
+        // like the event system: the handlers on the object, or on its nearest ancestor that has one (enabled ones only)
         static void Send<T>(GameObject go, Action<T> call) where T : class
         {
             for (Transform t = go.transform; t != null; t = t.parent)

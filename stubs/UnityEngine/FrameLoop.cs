@@ -1,4 +1,4 @@
-// Stand-in for the engine's player loop (engine): magic methods, Start/Update/LateUpdate, coroutines, Invoke, destroys.
+// Stand-in for the engine's player loop (engine): magic methods, Start/Update/LateUpdate, coroutines, destroys at the end of the frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,12 +57,12 @@ namespace UnityEngine
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static List<Coroutine> routines = new List<Coroutine>();
         static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
-        static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static int cloning;
 
         static MethodInfo Find(Type type, string name, bool withArg)
         {
-            string key = type.FullName + ":" + name + withArg;
+            var key = (type, name, withArg);
             if (methods.TryGetValue(key, out MethodInfo m)) return m;
             for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -77,7 +77,7 @@ namespace UnityEngine
             if (m == null) return null;
             object r;
             try { r = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            catch (Exception e) { Debug.LogException(e.InnerException ?? e); return null; }
             if (r is IEnumerator e2 && (name == "Start" || name == "Awake" || name == "OnEnable")) StartRoutine((MonoBehaviour)c, e2);
             return r;
         }
@@ -131,6 +131,7 @@ namespace UnityEngine
             MonoBehaviour[] all = behaviours.ToArray();
             foreach (MonoBehaviour b in all) if (Live(b) && !b.started) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in all) if (Live(b) && b.started) Call(b, "Update");
+            Physics.Triggers();
             RunRoutines();
             foreach (MonoBehaviour b in all) if (Live(b) && b.started) Call(b, "LateUpdate");
             foreach (var d in doomed.ToArray())

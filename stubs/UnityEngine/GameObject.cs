@@ -57,8 +57,7 @@ namespace UnityEngine
         internal Component AddRaw(Type t)
         {
             foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.type0, r.type1 })
-                    if (need != null && GetComponent(need) == null) AddRaw(need);
+                if (GetComponent(r.type) == null) AddRaw(r.type);
             if (t == typeof(RectTransform))
             {
                 if (!(tf is RectTransform)) tf = tf.ToRect();

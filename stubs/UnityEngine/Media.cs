@@ -14,7 +14,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float depth;
 
         public static Camera main
         {

@@ -1,12 +1,15 @@
-// Stand-in for the engine's physics (engine): colliders and bodies keep values; OverlapSphere by distance, Raycast hits nothing.
+// Stand-in for the engine's physics (engine): colliders and bodies keep values; OverlapSphere and triggers by distance, Raycast hits nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Collider : Component
     {
+        internal static List<Collider> all = new List<Collider>();
         public bool enabled = true;
         public bool isTrigger;
+        public Collider() { all.Add(this); }
+        internal virtual float Size { get { return 0.5f; } }
     }
 
     public class BoxCollider : Collider
@@ -18,6 +21,7 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2;
+        internal override float Size { get { return Mathf.Max(radius, height / 2); } }
     }
 
     [System.Flags]
@@ -37,7 +41,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public Collider collider;
     }
 
     public struct LayerMask
@@ -60,6 +63,36 @@ namespace UnityEngine
                     foreach (Collider c in go.GetComponents<Collider>()) if (c.enabled) hits.Add(c);
             return hits.ToArray();
         }
+
+        // triggers: a trigger touches a collider when their objects lie within their sizes (a box counts 0.5, a capsule its
+        // radius or half height) and one has a Rigidbody; OnTriggerEnter/Stay/Exit go to both objects
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        internal static void Triggers()
+        {
+            Collider.all.RemoveAll(c => c.destroyed);
+            Collider[] cs = Collider.all.ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            foreach (Collider t in cs)
+                if (t.isTrigger && Live(t))
+                    foreach (Collider c in cs)
+                        if (!c.isTrigger && c.gameObject != t.gameObject && Live(c) && (t.GetComponent<Rigidbody>() != null || c.GetComponent<Rigidbody>() != null)
+                            && Vector3.Distance(t.transform.position, c.transform.position) <= t.Size + c.Size)
+                            now.Add((t, c));
+            foreach (var p in now) Send(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var p in touching) if (!now.Contains(p)) Send(p, "OnTriggerExit");
+            touching = now;
+        }
+
+        static bool Live(Collider c) { return !c.destroyed && c.enabled && c.gameObject.activeInHierarchy; }
+
+        static void Send((Collider t, Collider c) p, string message)
+        {
+            if (p.t.destroyed || p.c.destroyed) return;
+            p.t.gameObject.SendMessage(message, p.c);
+            p.c.gameObject.SendMessage(message, p.t);
+        }
+
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
     }

@@ -1,0 +1,129 @@
+// The shop's jobs as a player meets them: limited-time offers, gift packs and the mall, pop-ups and free
+// gifts, stamina, ads. Billing answers unpaid unless a test pays with its own call.
+using com.joym.PaymentSdkV2;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+    const string Top = "UiMgr/Canvas/TopComponent/ThreeBody/";
+
+    // 限时武器：选武器时弹出，倒计时；钻石档288钻石买下武器2；人民币档去计费（未付费）
+    [Fact]
+    public void TimeLimitOffers()
+    {
+        Game.Start();
+        Data.self.savePassChapterI = 5;
+        Data.self.saveIsTeachWeaponSelect = true;
+        Data.self._savePlayers[0].level = 1;
+        Data.self.saveDiamond = 300;
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        Game.Click("UiMgr/Canvas/roleSelectPanel/next");
+        TimeLimit limit = UiMgr.Self.timeLimit;
+        Assert.True(limit.gameObject.activeSelf);
+        Assert.Equal("05〞", limit.Minute.text);
+        EngineHost.Wait(2);
+        Assert.Equal("04〞", limit.Minute.text);
+
+        Game.Click(limit.diamond.transform);
+        Assert.True(Data.self._savePlayers[0].saveWeapons[2].isHave);
+        Assert.Equal(12, (int)Data.self.saveDiamond);
+        Assert.False(limit.gameObject.activeSelf);
+
+        limit.ShowRMB();   // 死亡界面第一次死亡时弹出
+        Game.Click(limit.rmb.transform);
+        Assert.True(limit.gameObject.activeSelf);
+        Assert.False(Data.self._savePlayers[0].saveWeapons[3].isHave);
+        Assert.False(Payment.self.isPaying);
+        Game.NoErrors();
+    }
+
+    // 礼包与商城：选人界面的礼包按钮打开礼包，未付费什么都不给；顶栏钻石进商城，测试自己付费买钻石包
+    [Fact]
+    public void GiftPacksAndMall()
+    {
+        Game.Start();
+        Data.self.savePassChapterI = 3;
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        Game.Click(UiMgr.Self.roleSelectPanel.bagsCtl.SgTF);
+        Game.Click("UiMgr/Canvas/sgPanel/buy");
+        Assert.True(UiMgr.Self.sgPanel.gameObject.activeSelf);
+        Assert.False(Data.self.saveSuperbigBag);
+        Assert.Equal(0, (int)Data.self._savePlayers[3].level);
+        Game.Click("UiMgr/Canvas/sgPanel/close");
+
+        Game.Click(Top + "Diamond/ImaBtn");
+        Assert.Equal("120钻石 10元", Game.Find("UiMgr/Canvas/mallCenter/goods5/Text").GetComponent<UnityEngine.UI.Text>().text);
+        PaymentJoy.SetNextChargePaid();
+        Game.Click("UiMgr/Canvas/mallCenter/goods5");
+        Assert.Equal(140, (int)Data.self.saveDiamond);
+        Assert.Equal(140, PlayerPrefs.GetInt("Diamond"));
+        Assert.Equal(1, (int)Data.self.savePayNum);
+        Assert.Equal(10, (int)Data.self.saveAllPayRmbNum);
+        Game.NoErrors();
+    }
+
+    // 运营配置到达后：进商城弹出配置的礼包；选人界面送双倍免费礼包
+    [Fact]
+    public void PopUpsAndFreeGifts()
+    {
+        Game.Start();
+        GameObject.Find("AldeniaManager").SendMessage("getPacksListBack", PurchaseTests.PackList("1", "1_2_100_5", "0_11_100_1"));
+        Game.Click(Top + "coin/ImaBtn");
+        Assert.True(UiMgr.Self.maoPanel.gameObject.activeSelf);
+        Game.Click("UiMgr/Canvas/maoPanel/close");
+        Assert.False(UiMgr.Self.maoPanel.gameObject.activeSelf);
+        Game.Click("UiMgr/Canvas/mallCenter/close");
+
+        Data.self.savePassChapterI = 1;
+        Data.self.saveGotAwardNum = 7;
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        Game.Click("UiMgr/Canvas/doubleGift/freeBag0/get");
+        Assert.Equal(1100, (int)Data.self.saveCoin);
+        Assert.Equal(22, (int)Data.self.saveDiamond);
+        Game.Click("UiMgr/Canvas/doubleGift/freeBag1/get");
+        Assert.Equal(1300, (int)Data.self.saveCoin);
+        Assert.Equal(27, (int)Data.self.saveDiamond);
+        Assert.False(UiMgr.Self.doubleGift.gameObject.activeSelf);
+        Assert.Equal(1300, PlayerPrefs.GetInt("Coin"));
+        Game.NoErrors();
+    }
+
+    // 体力：顶栏体力按钮，20钻石买10点；钻石不够时问是否买补足差额的钻石包（未付费不给）
+    [Fact]
+    public void StaminaBoughtWithDiamonds()
+    {
+        Game.Start();
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        Data.self.saveStrength = 5;
+        EngineHost.Step();
+        Assert.Equal("5", UiMgr.Self.transform.Find("Canvas/TopComponent").GetComponent<TopComponent>().StrengthNow.text);
+        Game.Click(Top + "strength/ImaBtn");
+        Game.Click("UiMgr/Canvas/secondSurePanel/sure");
+        Assert.Equal(15, (int)Data.self.saveStrength);
+        Assert.Equal(0, (int)Data.self.saveDiamond);
+        Assert.Equal(15, PlayerPrefs.GetInt("saveStrength"));
+
+        Game.Click(Top + "strength/ImaBtn");
+        Game.Click("UiMgr/Canvas/secondSurePanel/sure");
+        Assert.Equal("钻石不足，是否确认花费 2 元购买 20钻石", UiMgr.Self.secondSurePanel.ConstText.text);
+        Game.Click("UiMgr/Canvas/secondSurePanel/sure");
+        Assert.Equal(15, (int)Data.self.saveStrength);
+        Assert.False(Payment.self.isPaying);
+        Game.NoErrors();
+    }
+
+    // 广告：没有广告可看，按钮不显示，点了也不给钻石
+    [Fact]
+    public void AdButtonGrantsNothing()
+    {
+        Game.Start();
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        GameObject ad = UiMgr.Self.roleSelectPanel.adObj;
+        Assert.False(ad.activeSelf);
+        ad.SetActive(true);
+        EngineHost.Click(ad);
+        Assert.Equal(20, (int)Data.self.saveDiamond);
+        Game.NoErrors();
+    }
+}
