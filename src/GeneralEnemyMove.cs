@@ -22,7 +22,7 @@ public class GeneralEnemyMove : MonoBehaviour{
             if (Mathf.Abs(this.myEnemy.targetTF.position.z - this.myEnemy.myTF.position.z) >= this.myEnemy.MaxSearchTargetDistance && !this.myEnemy.isSearchForTarget)
                 this.myEnemy.isSearchForTarget = true;
 
-            // Chasing overrides retreat: the mode follows the sign of the z gap, Front when the
+            // Chasing overrides retreat: the mode follows the sign of the z gap, Right when the
             // target is ahead.
             if (this.myEnemy.isSearchForTarget)
                 this.myEnemy.curMoveMode = this.myEnemy.targetTF.position.z > this.myEnemy.myTF.position.z ? GeneralEnemy.MoveMode.Right : GeneralEnemy.MoveMode.Left;
