@@ -95,6 +95,7 @@ namespace UnityEngine
             loading = null;
             escape = false;
             Time.Reset();
+            Random.rng = new System.Random(0);
             PlayerPrefs.Clear();
         }
 
