@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections;
 
 /// <summary>
 /// 短提示：显示一句话，waitTime秒后（不受暂停影响）自动隐藏
@@ -21,16 +20,6 @@ public class TipPanel : MonoBehaviour
         gameObject.SetActive(true);
         tipText.text = str;
         StopAllCoroutines();
-        StartCoroutine(hideTip());
-    }
-
-    IEnumerator hideTip()
-    {
-        float tempTime = Tool.unscaledTime + waitTime;
-        while (Tool.unscaledTime < tempTime)
-        {
-            yield return null;
-        }
-        gameObject.SetActive(false);
+        this.SetCoroutine(() => gameObject.SetActive(false), waitTime, true);
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// 升级/进阶成功提示，waitTime秒后（不受暂停影响）自动隐藏
@@ -21,16 +20,6 @@ public class UpPanel : MonoBehaviour
         gameObject.SetActive(true);
         upTF.SetActive(!isAdv);
         advTF.SetActive(isAdv);
-        StartCoroutine(hideUp());
-    }
-
-    IEnumerator hideUp()
-    {
-        float tempTime = Tool.unscaledTime + waitTime;
-        while (Tool.unscaledTime < tempTime)
-        {
-            yield return null;
-        }
-        gameObject.SetActive(false);
+        this.SetCoroutine(() => gameObject.SetActive(false), waitTime, true);
     }
 }
