@@ -20,7 +20,6 @@ public static partial class SceneData
         Item(readData, 29, 30, 3888, "3888钻石");
         Item(readData, 30, 30, 1, "VIP");
 
-        data.uiPool = LoadUIScene.Child(ui.transform, "UIPool").AddComponent<Pool>();
         data.GoldCoinObj = LoadUIScene.Prefab("GoldCoin", typeof(TrailRenderer), typeof(Coin));
         data.bottleObj = LoadUIScene.Prefab("Bottle");
         foreach (string n in new[] { "uiHurtNumObj", "uiCritHurtNumObj", "uiDebuffHurtNumObj" })
