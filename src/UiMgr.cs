@@ -635,7 +635,8 @@ public class UiMgr : MonoBehaviour
 
 	/// <summary>
 	/// Adds one stamina point per full 300 seconds since the saved timestamp, up to 40 for VIP and
-	/// 20 otherwise. Example: 1000 seconds elapsed gives +3.
+	/// 20 otherwise. Example: 1000 seconds elapsed gives +3. At the cap the timestamp follows the
+	/// clock, so the time spent full does not count.
 	/// </summary>
 	private void UpdateStrength()
 	{
@@ -698,6 +699,10 @@ public class UiMgr : MonoBehaviour
 
 				Data.self.SetSaveData();
 			}
+		}
+		else
+		{
+			Data.self.saveStrengthAddTm = (DateTime.Now.Ticks / 10000000).ToString(); //满体力时不计时
 		}
 	}
 

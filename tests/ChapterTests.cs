@@ -22,6 +22,18 @@ public class ChapterTests
         Game.NoErrors();
     }
 
+    // 满体力放了很久：满着的时间不算，进关花的1点不会马上补回
+    [Fact]
+    public void TimeAtFullStaminaDoesNotRefillTheChapterCost()
+    {
+        StartPassed(3, "saveStrengthAddTm s " + (System.DateTime.Now.Ticks / 10000000 - 3000));
+        OpenChapters();
+        Game.Click(Chapter(4));
+        EngineHost.Wait(1);
+        Assert.Equal(19, PlayerPrefs.GetInt("saveStrength"));
+        Assert.Equal(19, (int)Data.self.saveStrength);
+    }
+
     // 通关不到第2章时随便进，不花体力；之后超过下一章的点了没反应；头目章先开头目面板；
     // 体力不够：确认后花20钻石买10体力再进；钻石也不够：确认后去计费（未支付：什么都不给）
     [Theory]
