@@ -20,7 +20,9 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = EngineHost.FrameTime;
             deltaTime = EngineHost.FrameTime * scale;
-            unscaledTime += unscaledDeltaTime;
+            // rounded up where float rounding would make a frame shorter than the step, so two 0.05 s frames reach 0.1 s
+            float next = unscaledTime + unscaledDeltaTime;
+            unscaledTime = next - unscaledTime < unscaledDeltaTime ? System.MathF.BitIncrement(next) : next;
             time += deltaTime;
         }
 
