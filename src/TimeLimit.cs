@@ -45,7 +45,7 @@ public class TimeLimit : MonoBehaviour {
         if(Tool.unscaledTime-LastTime>=0.1f){
             // Counts 10,9,...,1 and then wraps back to 10. Each wrap to 10 takes one whole second
             // off in ShowTime.
-            Msecond=Msecond>=1 ? --Msecond : Msecond=10;
+            Msecond=Msecond>1 ? --Msecond : Msecond=10;
             LastTime=Tool.unscaledTime;
             ShowTime();
         }

@@ -47,9 +47,9 @@ public class TimeLimitBag : MonoBehaviour
         // paused through timeScale.
         if (Tool.unscaledTime - LastTime >= 0.1f)
         {
-            // Counts 10, 9, ..., 0, then back to 10. FixedTime drops once each time the value
-            // returns to 10, which is one second per eleven ticks.
-            Msecond = Msecond >= 1? --Msecond: 10;
+            // Counts 10, 9, ..., 1, then back to 10. FixedTime drops once each time the value
+            // returns to 10, which is one second per ten ticks.
+            Msecond = Msecond > 1? --Msecond: 10;
             LastTime = Tool.unscaledTime;
             ShowTime();
         }

@@ -8,7 +8,7 @@ public class ShopTests
 {
     const string Top = "UiMgr/Canvas/TopComponent/ThreeBody/";
 
-    // 限时武器：选武器时弹出，倒计时；钻石档288钻石买下武器2；人民币档去计费（未付费）
+    // 限时礼包与限时武器：选人界面的礼包、选武器时弹出的武器都每秒倒数1秒；钻石档288钻石买下武器2；人民币档去计费（未付费）
     [Fact]
     public void TimeLimitOffers()
     {
@@ -18,12 +18,16 @@ public class ShopTests
         Data.self._savePlayers[0].level = 1;
         Data.self.saveDiamond = 300;
         Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        TimeLimitBag bag = UiMgr.Self.roleSelectPanel.GetComponentInChildren<TimeLimitBag>();
+        int bagLeft = Seconds(bag.Minute, bag.Second);
+        EngineHost.Wait(10);
+        Assert.Equal(System.Math.Max(bagLeft - 10, 0), Seconds(bag.Minute, bag.Second));
         Game.Click("UiMgr/Canvas/roleSelectPanel/next");
         TimeLimit limit = UiMgr.Self.timeLimit;
         Assert.True(limit.gameObject.activeSelf);
-        Assert.Equal("05〞", limit.Minute.text);
-        EngineHost.Wait(2);
-        Assert.Equal("04〞", limit.Minute.text);
+        Assert.Equal(300, Seconds(limit.Minute, limit.Second));
+        EngineHost.Wait(10);
+        Assert.Equal(290, Seconds(limit.Minute, limit.Second));
 
         Game.Click(limit.diamond.transform);
         Assert.True(Data.self._savePlayers[0].saveWeapons[2].isHave);
@@ -36,6 +40,11 @@ public class ShopTests
         Assert.False(Data.self._savePlayers[0].saveWeapons[3].isHave);
         Assert.False(Payment.self.isPaying);
         Game.NoErrors();
+    }
+
+    static int Seconds(UnityEngine.UI.Text minute, UnityEngine.UI.Text second)
+    {
+        return int.Parse(minute.text.TrimEnd('〞')) * 60 + int.Parse(second.text.TrimEnd('′'));
     }
 
     // 礼包与商城：选人界面的礼包按钮打开礼包，未付费什么都不给；顶栏钻石进商城，测试自己付费买钻石包
