@@ -94,9 +94,13 @@ public static partial class SceneData
         Hide(gp.AttackTF, gp.FlyTF, gp.stopPanel, gp.surePanel, gp.gameFail, gp.CarnegeTF, gp.BoxAward, gp.SkillUnLockTF, gp.BossComeTF,
             gp.petMaskTF, gp.BossSkillWarning, gp.DropedWeapon, gp.Tip, gp.setStartRunIma, gp.setStartAttackIma, gp.CountDownTF,
             gp.freeWeaponTextTF, gp.chuChang, gp.WeaponBtn, gp.bgTF, gp.vipReliveIma, gp.petSkillEffect);
-        // 技能冷却：主角每个技能5秒，宠物技能20秒
+        // 技能冷却：主角每个技能5秒，宠物技能20秒；每个技能一招，打前方的敌人
         foreach (Player player in data.players)
-            foreach (Skill skill in player._Skills) skill.SkillCd = 5;
+            foreach (Skill skill in player._Skills)
+            {
+                skill.SkillCd = 5;
+                SkillStep(skill);
+            }
 
         // 召唤键：出战的宠物放技能（宠物的动作在body上），没有宠物时推荐购买
         foreach (Pet pet in data.pets)
@@ -104,6 +108,7 @@ public static partial class SceneData
             if (pet.GetComponentsInChildren<Animator>(true).Length == 0) LoadUIScene.Child(pet.transform, "body").AddComponent<Animator>();
             pet.skill.gameObject.SetActive(false);
             pet.skill.SkillCd = 20;
+            SkillStep(pet.skill);
         }
         gp.petSkill = new string[5];
         ui.recommdItemPanel.Pets = new GameObject[5];
@@ -206,6 +211,19 @@ public static partial class SceneData
             string n = last.ToString();
             anim.Play(last == NormalEnemy.StateEnum.Attack || last == NormalEnemy.StateEnum.Hurt || last == NormalEnemy.StateEnum.Skill ? n + "0" : n);
         }
+    }
+
+    // 技能的一招：动作开始时打开，动作过半关闭；打中4米内前方的敌人一次
+    static void SkillStep(Skill skill)
+    {
+        GameObject go = LoadUIScene.Child(skill.transform, "step");
+        go.SetActive(false);
+        RangeAttackSkill hit = go.AddComponent<RangeAttackSkill>();
+        hit.selfType = RangeAttackSkill.SelfType.Player;
+        hit.Distance = 4;
+        hit.attackBase = 120;
+        hit.loopAtt = new RangeAttackSkill.LoopAtt();
+        skill.SkillSteps = new[] { new Skill.SkillStep { HideWithAnim = 0.5f, isAutoHide = true, skillStepTF = go.transform } };
     }
 
     static void Hide(params Component[] cs)

@@ -133,6 +133,32 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 只用技能：主角的技能和宠物技能（进房5秒后可用）每招都打掉一截血，把600血的敌人打死，房间通关
+    [Fact]
+    public void SkillsAndThePetSkillAloneKillTheEnemy()
+    {
+        StartPassed(8, "PetI i 0", "PetLevels0 i 1");
+        Enter(9);
+        WaitFor(() => Data.self.curAttackModeEnemyNum == 1, 5);
+        NormalEnemy enemy = Data.self.curAttackModeEnemyBionts[0].GetComponent<NormalEnemy>();
+        var curHp = typeof(NormalEnemy).GetField("curHp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        int hp = (int)curHp.GetValue(enemy);
+        Assert.Equal(600, hp);
+        GamePanel.GamePanel gp = UiMgr.Self.gamePanel;
+        foreach (GameObject btn in new[] { gp.skillBtn[0], gp.skillBtn[1], gp.petSkillBtn, gp.skillBtn[2] })
+        {
+            Game.Click(btn.transform);
+            EngineHost.Wait(3);
+            Assert.True((int)curHp.GetValue(enemy) < hp);
+            hp = (int)curHp.GetValue(enemy);
+            if (enemy.isDead) break;
+        }
+        Assert.True(enemy.isDead);
+        Assert.Equal(1, Data.self.curKillEnemyNum);
+        WaitFor(() => UiMgr.Self.GameWinPanelTF.gameObject.activeSelf, 5);
+        Game.NoErrors();
+    }
+
     [Fact]
     public void WinningANewChapterGivesTheBoxStarsAndTheNextChapter()
     {
