@@ -72,12 +72,12 @@ public class ShopTests
         Game.NoErrors();
     }
 
-    // 运营配置到达后：进商城弹出配置的礼包；选人界面送双倍免费礼包
+    // 运营配置（当前目录的 packs.json，游戏中心启动时回给游戏）：进商城弹出配置的礼包；选人界面送双倍免费礼包
     [Fact]
     public void PopUpsAndFreeGifts()
     {
-        Game.Start();
-        GameObject.Find("AldeniaManager").SendMessage("getPacksListBack", PurchaseTests.PackList("1", "1_2_100_5", "0_11_100_1"));
+        System.IO.File.WriteAllText("packs.json", PurchaseTests.PackList("1", "1_2_100_5", "0_11_100_1"));
+        try { Game.Start(); } finally { System.IO.File.Delete("packs.json"); }
         Game.Click(Top + "coin/ImaBtn");
         Assert.True(UiMgr.Self.maoPanel.gameObject.activeSelf);
         Game.Click("UiMgr/Canvas/maoPanel/close");

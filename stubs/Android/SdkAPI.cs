@@ -1,4 +1,5 @@
-// Stand-in for Java com.joym.gamecenter.sdk.offline.api.SdkAPI (game centre): no server, so CD keys are refused and nothing else arrives.
+// Stand-in for Java com.joym.gamecenter.sdk.offline.api.SdkAPI (game centre): no server, so CD keys are refused; the pack list is the file packs.json when there is one, and nothing else arrives.
+using System.IO;
 using UnityEngine;
 
 namespace com.joym.gamecenter.sdk.offline.api
@@ -19,7 +20,11 @@ namespace com.joym.gamecenter.sdk.offline.api
             GameObject.Find(CallbackObject).SendMessage(callback, "{\"status\":0}");
         }
 
-        public static void getPacksListT(string callback) { }
+        // 运营的礼包配置：当前目录下有 packs.json 就把它的内容回给游戏，没有就不回
+        public static void getPacksListT(string callback)
+        {
+            if (File.Exists("packs.json")) GameObject.Find(CallbackObject).SendMessage(callback, File.ReadAllText("packs.json"));
+        }
 
         public static void setPlayerScore(int score) { }
 
