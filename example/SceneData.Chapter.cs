@@ -180,8 +180,17 @@ public static partial class SceneData
         stars.StarTFs = new[] { Path(stars.transform, "0"), Path(stars.transform, "1"), Path(stars.transform, "2") };
         LoadUIScene.Fill(Path(win, "box").gameObject.AddComponent<WinPanel.Box>(), Path(win, "box"), 1);
         Path(win, "box/BoxTF").gameObject.AddComponent<Animator>();
-        LoadUIScene.Fill(Path(win, "bags").gameObject.AddComponent<WinPanel.BagsCtl>(), Path(win, "bags"), 1);
-        LoadUIScene.Fill(Path(win, "sg_petbags").gameObject.AddComponent<SG_PET_Bags>(), Path(win, "sg_petbags"), 1);
+        WinPanel.BagsCtl bags = Path(win, "bags").gameObject.AddComponent<WinPanel.BagsCtl>();
+        LoadUIScene.Fill(bags, bags.transform, 1);
+        PackBtn<XCBtn>(bags.xcTF);
+        PackBtn<XGBtn>(bags.xgTF);
+        SG_PET_Bags sgPet = Path(win, "sg_petbags").gameObject.AddComponent<SG_PET_Bags>();
+        LoadUIScene.Fill(sgPet, sgPet.transform, 1);
+        foreach (SG_PET_Bags b in new[] { sgPet, dead.deadPanel.sg_petbagTF })
+        {
+            PackBtn<SGBtn>(b.sgbtnTF);
+            PackBtn<PetBagBtn>(b.petbtnTF);
+        }
         Path(win, "back");
         Path(win, "next");
     }

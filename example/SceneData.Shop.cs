@@ -56,6 +56,7 @@ public static partial class SceneData
         LoadUIScene.Fill(dg.freeBag0.AddComponent<DoubleGift.FreeBag0>(), dg.freeBag0.transform, 1);
         LoadUIScene.Fill(dg.freeBag1.AddComponent<DoubleGift.FreeBag1>(), dg.freeBag1.transform, 1);
         LoadUIScene.Fill(dg.smallBag.AddComponent<DoubleGift.SmallBag>(), dg.smallBag.transform, 1);
+        foreach (GameObject b in new[] { dg.freeBag0, dg.freeBag1, dg.smallBag }) b.SetActive(false);
         PopupGiftPanel pop = ui.popupGiftPanel;
         pop.goGold = PackObjs(pop.transform, "gold", 2);
         pop.goDiamond = PackObjs(pop.transform, "diamond", 3);

@@ -162,7 +162,8 @@ public class PlayTests
     [Fact]
     public void WinningANewChapterGivesTheBoxStarsAndTheNextChapter()
     {
-        StartPassed(3);
+        File.WriteAllText("packs.json", PurchaseTests.PackList("1", "", ""));
+        try { StartPassed(3); } finally { File.Delete("packs.json"); }
         Enter(4);
         int coin = (int)Data.self.saveCoin, diamond = (int)Data.self.saveDiamond, food = (int)Data.self.savePetFood;
         Player.self.SetWinState();
@@ -178,6 +179,11 @@ public class PlayTests
         // 过关、没复活两颗星；通关记录前进到第5章
         Assert.Equal(2, PlayerPrefs.GetInt("Missions4"));
         Assert.Equal(4, PlayerPrefs.GetInt("PassChapterI"));
+
+        // 胜利界面的礼包按钮打开礼包
+        Game.Click("UiMgr/Canvas/GameWinPanelTF/bags/xcTF");
+        Assert.True(UiMgr.Self.xcPanel.gameObject.activeSelf);
+        Game.Click("UiMgr/Canvas/xcPanel/close");
 
         // 返回选关：第5章两颗星，第6章开启
         Game.Click("UiMgr/Canvas/GameWinPanelTF/back");

@@ -87,6 +87,7 @@ public class ShopTests
         Data.self.savePassChapterI = 1;
         Data.self.saveGotAwardNum = 7;
         Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        Assert.False(UiMgr.Self.doubleGift.freeBag1.activeSelf);
         Game.Click("UiMgr/Canvas/doubleGift/freeBag0/get");
         Assert.Equal(1100, (int)Data.self.saveCoin);
         Assert.Equal(22, (int)Data.self.saveDiamond);
