@@ -126,6 +126,7 @@ public static partial class SceneData
         dead.deadPanel.reLiveCostDiamond = 10;
         dead.deadGift.levels = new GameObject[7];
         for (int i = 0; i < 7; i++) dead.deadGift.levels[i] = Path(dead.deadGift.transform, "level" + i).gameObject;
+        Hold(Path(dead.deadGift.transform, "btn"), dead.deadGift.PointerDown, dead.deadGift.PointerUp);
         Hide(dead.deadPanel, dead.deadGift);
 
         // 关卡地图：路上一把试用武器，终点一个攻击房间（一波一个敌人，两扇门）

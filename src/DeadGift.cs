@@ -52,8 +52,8 @@ public class DeadGift : MonoBehaviour
         // during a purchase.
         if (Tool.unscaledTime - LastTime >= 0.1f && !isPaying)
         {
-            // Cycles 10,9..0 then back to 10, so FixedTime drops every 11 ticks (about 1.1 s).
-            Msecond = Msecond >= 1 ? Msecond -= 1 : 10;
+            // Cycles 10,9..1 then back to 10, so FixedTime drops every 10 ticks (1 s).
+            Msecond = Msecond > 1 ? Msecond -= 1 : 10;
             LastTime = Tool.unscaledTime;
             ShowTime();
         }

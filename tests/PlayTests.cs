@@ -229,6 +229,34 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 限时复活礼包：每按四下亮一格，七格复活；再死不按，每秒少一秒，到0转复活面板
+    [Fact]
+    public void DeadGiftPressedToAReviveThenCountsDown()
+    {
+        File.WriteAllText("packs.json", PurchaseTests.PackList("0", "", "", "100_0_5"));
+        try { StartPassed(3, "saveIsFirstDead i 1", "saveIsTeachResurgence i 1"); } finally { File.Delete("packs.json"); }
+        Enter(3);
+        DeadGift gift = UiMgr.Self.deadTop.deadGift;
+        WaitFor(() => gift.gameObject.activeSelf, 40);
+        for (int i = 0; i < 27; i++) Game.Click("UiMgr/Canvas/deadTop/deadGift/btn");
+        Assert.True(gift.levels[5].activeSelf);
+        Assert.False(gift.levels[6].activeSelf);
+        Game.Click("UiMgr/Canvas/deadTop/deadGift/btn");
+        Assert.False(UiMgr.Self.deadTop.gameObject.activeSelf);
+        EngineHost.Wait(1.5f);
+        Assert.Equal(Player.StateEnum.Move, Player.self.curStateType);
+
+        // 再死：不按，九秒后到0
+        for (int f = 0; f < 800 && !gift.gameObject.activeSelf; f++) EngineHost.Step();
+        Assert.Equal("09", gift.Second.text);
+        EngineHost.Wait(8.5f);
+        Assert.Equal("01", gift.Second.text);
+        EngineHost.Wait(1);
+        Assert.False(gift.gameObject.activeSelf);
+        Assert.True(UiMgr.Self.deadTop.deadPanel.gameObject.activeSelf);
+        Game.NoErrors();
+    }
+
     // 限时章节（第7章12秒）超时：失败界面，再试一次重开本章
     [Fact]
     public void TimedChapterFailsAndTriesAgain()

@@ -8,12 +8,12 @@ using Xunit;
 public class PurchaseTests
 {
     // the list the game centre sends to getPacksListBack: every switch set to flag
-    public static string PackList(string flag, string doubleGift, string showGifts)
+    public static string PackList(string flag, string doubleGift, string showGifts, string deadGift = "")
     {
         string s = "";
         foreach (string k in new[] { "isCanPopUpnew", "isSecondSurenew", "isPlayerGiftnew", "isRoleShowSgPanalnew", "isShowPetBagnew", "isShowWeaponBagnew", "isLevelShowSgPanalnew", "isShowInGamenew", "ShowBtUI", "isShowSmallPriceBag" })
             s += "\"" + k + "\":\"" + flag + "\",";
-        return "{\"param\":{" + s + "\"DoubleGiftBox\":\"" + doubleGift + "\",\"DeadGiftBox\":\"\",\"ShowGiftsbox\":\"" + showGifts + "\"}}";
+        return "{\"param\":{" + s + "\"DoubleGiftBox\":\"" + doubleGift + "\",\"DeadGiftBox\":\"" + deadGift + "\",\"ShowGiftsbox\":\"" + showGifts + "\"}}";
     }
 
     // 未付费：什么都不给，支付状态解除；付费：发放、存档，充值次数（0.1元礼包不算）与人民币累计增加
