@@ -94,7 +94,7 @@ public static partial class SceneData
         Hide(gp.AttackTF, gp.FlyTF, gp.stopPanel, gp.surePanel, gp.gameFail, gp.CarnegeTF, gp.BoxAward, gp.SkillUnLockTF, gp.BossComeTF,
             gp.petMaskTF, gp.BossSkillWarning, gp.DropedWeapon, gp.Tip, gp.setStartRunIma, gp.setStartAttackIma, gp.CountDownTF,
             gp.freeWeaponTextTF, gp.chuChang, gp.WeaponBtn, gp.bgTF, gp.vipReliveIma, gp.petSkillEffect);
-        // 技能冷却：主角每个技能5秒，宠物技能20秒；每个技能一招，打前方的敌人
+        // 技能冷却：主角每个技能5秒；每个技能一招，打前方的敌人
         foreach (Player player in data.players)
             foreach (Skill skill in player._Skills)
             {
@@ -102,13 +102,21 @@ public static partial class SceneData
                 SkillStep(skill);
             }
 
-        // 召唤键：出战的宠物放技能（宠物的动作在body上），没有宠物时推荐购买
+        // 召唤键：出战的宠物放技能（宠物的动作在body上），给主角回血，冷却20秒；没有宠物时推荐购买
         foreach (Pet pet in data.pets)
         {
             if (pet.GetComponentsInChildren<Animator>(true).Length == 0) LoadUIScene.Child(pet.transform, "body").AddComponent<Animator>();
-            pet.skill.gameObject.SetActive(false);
-            pet.skill.SkillCd = 20;
-            SkillStep(pet.skill);
+            GameObject go = pet.skill.gameObject;
+            go.SetActive(false);
+            Object.Destroy(pet.skill);
+            AssistantSkill heal = go.AddComponent<AssistantSkill>();
+            heal.selfType = AssistantSkill.SelfType.Pet;
+            heal.skillType = AssistantSkill.SkillType.RecoverHpWithMultiple;
+            heal.baseNum = 0.2f;
+            heal.addNumWithLevel = 0.02f;
+            heal.SkillCd = 20;
+            LoadUIScene.Fill(heal, go.transform, 1);
+            pet.skill = heal;
         }
         gp.petSkill = new string[5];
         ui.recommdItemPanel.Pets = new GameObject[5];

@@ -121,7 +121,6 @@ public class PlayTests
         Assert.Equal(0, Time.timeScale);
         EngineHost.Wait(2);
         Assert.Equal(1, Time.timeScale);
-        Assert.True(Pet.self.skill.gameObject.activeSelf);
 
         Game.Click(Game0 + "StopBtn");
         Game.Click(Game0 + "stopPanel/exit");
@@ -133,25 +132,38 @@ public class PlayTests
         Game.NoErrors();
     }
 
-    // 只用技能：主角的技能和宠物技能（进房5秒后可用）每招都打掉一截血，把600血的敌人打死，房间通关
+    // 只用技能：召唤宠物给挨了打的主角回血（冷却20秒后第二次和第一次一样多，技能用完即关）；
+    // 主角的技能（进房5秒后可用）每招都打掉一截血，把600血的敌人打死，房间通关
     [Fact]
-    public void SkillsAndThePetSkillAloneKillTheEnemy()
+    public void PetSkillHealsAndSkillsAloneKillTheEnemy()
     {
-        StartPassed(8, "PetI i 0", "PetLevels0 i 1");
+        StartPassed(8, "PetI i 0", "PetLevels0 i 1", "Player0Level i 29");
         Enter(9);
         WaitFor(() => Data.self.curAttackModeEnemyNum == 1, 5);
         NormalEnemy enemy = Data.self.curAttackModeEnemyBionts[0].GetComponent<NormalEnemy>();
         var curHp = typeof(NormalEnemy).GetField("curHp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        int hp = (int)curHp.GetValue(enemy);
+        int hp = (int)curHp.GetValue(enemy), heal = 0;
         Assert.Equal(600, hp);
         GamePanel.GamePanel gp = UiMgr.Self.gamePanel;
-        foreach (GameObject btn in new[] { gp.skillBtn[0], gp.skillBtn[1], gp.petSkillBtn, gp.skillBtn[2] })
+        WaitFor(() => Player.self.curHp < 3000, 20);
+        foreach (GameObject btn in new[] { gp.petSkillBtn, gp.skillBtn[0], gp.skillBtn[1], gp.petSkillBtn, gp.skillBtn[0] })
         {
+            if (btn == gp.petSkillBtn)
+            {
+                WaitFor(() => gp.petSkillCdText.text == "", 21);
+                int before = Player.self.curHp;
+                Game.Click(btn.transform);
+                for (int f = 0; f < 40 && Player.self.curHp <= before; f++) EngineHost.Step();
+                if (heal == 0) heal = Player.self.curHp - before;
+                Assert.True(heal > 0);
+                Assert.Equal(heal, Player.self.curHp - before);
+                Assert.False(Pet.self.skill.gameObject.activeSelf);
+                continue;
+            }
             Game.Click(btn.transform);
             EngineHost.Wait(3);
             Assert.True((int)curHp.GetValue(enemy) < hp);
             hp = (int)curHp.GetValue(enemy);
-            if (enemy.isDead) break;
         }
         Assert.True(enemy.isDead);
         Assert.Equal(1, Data.self.curKillEnemyNum);
