@@ -99,6 +99,35 @@ public class ShopTests
         Game.NoErrors();
     }
 
+    // 先弹确认框的计费渠道（BWC=1）：商城里不是礼包的计费点先弹出对应的确认框，确认框的购买才去计费，关闭不买；礼包直接计费
+    [Fact]
+    public void ConfirmPopUpBeforeChargeOnBwcChannel()
+    {
+        System.Environment.SetEnvironmentVariable("BWC", "1");
+        try
+        {
+            Game.Start();
+            Game.Click(Top + "Diamond/ImaBtn");
+            PaymentJoy.SetNextChargePaid();
+            Game.Click("UiMgr/Canvas/mallCenter/goods1");
+            PopupGiftPanel pop = UiMgr.Self.popupGiftPanel;
+            Assert.True(pop.goGold[0].activeSelf);
+            Assert.False(pop.goGold[1].activeSelf);
+            Assert.Equal(1000, (int)Data.self.saveCoin);
+            Game.Click("UiMgr/Canvas/popupGiftPanel/Buy");
+            Assert.Equal(3000, (int)Data.self.saveCoin);
+            Game.Click("UiMgr/Canvas/popupGiftPanel/Close");
+            Assert.False(pop.gameObject.activeSelf);
+
+            Game.Click("UiMgr/Canvas/mallCenter/XGBtn");
+            Game.Click("UiMgr/Canvas/xgPanel/buy");
+            Assert.False(pop.gameObject.activeSelf);
+            Assert.False(Payment.self.isPaying);
+            Game.NoErrors();
+        }
+        finally { System.Environment.SetEnvironmentVariable("BWC", null); }
+    }
+
     // 体力：顶栏体力按钮，20钻石买10点；钻石不够时问是否买补足差额的钻石包（未付费不给）
     [Fact]
     public void StaminaBoughtWithDiamonds()

@@ -33,7 +33,8 @@ namespace com.joym.PaymentSdkV2
             doCharge(chargeIndex);
         }
 
-        public static bool getBwc() { return false; }
+        // 计费渠道是否先弹确认框：环境变量 BWC 为 1 时是，否则不是（只换确认步骤，从不付费）
+        public static bool getBwc() { return System.Environment.GetEnvironmentVariable("BWC") == "1"; }
 
         public static string getPayType() { return "SMS"; }
 
