@@ -23,7 +23,7 @@ public class AnZhi : MonoBehaviour {
         if (Application.platform == RuntimePlatform.Android)
         {
             Debug.Log("anzhi Initialize");
-            // Only set on Android; Login elsewhere has no Java class to call.
+            // Only set on Android; Login elsewhere does nothing.
             mJavaClass = new AndroidJavaClass("com.dorteza.anzhisdk.AnZhiSDK");
 
             // Disposes the Java handles after init receives the current activity.
@@ -36,6 +36,7 @@ public class AnZhi : MonoBehaviour {
 
     public void Login()
     {
-        mJavaClass.CallStatic("login");
+        if (Application.platform == RuntimePlatform.Android)
+            mJavaClass.CallStatic("login");
     }
 }

@@ -23,7 +23,7 @@ public class BaiduInit : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             Debug.Log("Baiduint Initialize");
-            // Only set on Android, so Pause on other platforms finds no Java class.
+            // Only set on Android, so Pause on other platforms does nothing.
             mJavaClass = new AndroidJavaClass("com.dorteza.baidusdk.api.BaiDuSDKAPI");
 
             using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -38,7 +38,8 @@ public class BaiduInit : MonoBehaviour
 
     public void Pause()
     {
-        mJavaClass.CallStatic("gamePause");
+        if (Application.platform == RuntimePlatform.Android)
+            mJavaClass.CallStatic("gamePause");
     }
 
 }

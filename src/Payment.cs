@@ -203,7 +203,7 @@ public class Payment : MonoBehaviour
 		Data.self.SetLoadData();
 		// 安卓支付SDK
 	
-		AndroidJavaClass jc = new AndroidJavaClass("com.joym.PaymentSdkV2.PaymentJoy");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.joym.PaymentSdkV2.PaymentJoy"))
 
 		using (AndroidJavaClass jc2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 			using (AndroidJavaObject jo = jc2.GetStatic<AndroidJavaObject>("currentActivity")) {
@@ -218,7 +218,7 @@ public class Payment : MonoBehaviour
 	/// <returns>The about.</returns>
 	public string GetAbout()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.joym.PaymentSdkV2.PaymentJoy");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.joym.PaymentSdkV2.PaymentJoy"))
 		
 		using (AndroidJavaClass jc2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 			using (AndroidJavaObject jo = jc2.GetStatic<AndroidJavaObject>("currentActivity")) {
@@ -234,7 +234,7 @@ public class Payment : MonoBehaviour
 	/// <returns>The help.</returns>
 	public string GetHelp()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.joym.PaymentSdkV2.PaymentJoy");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.joym.PaymentSdkV2.PaymentJoy"))
 
 		using (AndroidJavaClass jc2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 			using (AndroidJavaObject jo = jc2.GetStatic<AndroidJavaObject>("currentActivity")) {

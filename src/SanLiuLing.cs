@@ -25,7 +25,7 @@ public class SanLiuLing : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             Debug.Log("360 Initialize");
-            // Only set on Android, so SetLandScape elsewhere has no Java class to call.
+            // Only set on Android, so SetLandScape elsewhere does nothing.
             mJavaClass = new AndroidJavaClass("com.dorteza.sdk360.api.SDK360API");
 
             using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -37,6 +37,7 @@ public class SanLiuLing : MonoBehaviour
     public void SetLandScape()
     {
         // Requests landscape login from the SDK; must run after Initialize.
-        mJavaClass.CallStatic("isLandScapeLogin", true);
+        if (Application.platform == RuntimePlatform.Android)
+            mJavaClass.CallStatic("isLandScapeLogin", true);
     }
 }
