@@ -8,6 +8,8 @@ namespace UnityEngine
     public static class EngineHost
     {
         public static float FrameTime = 0.05f;
+        // the engine's fixed physics step in game seconds; 0 (the default here) runs one physics step each frame
+        public static float PhysicsStep;
         public static string PrefsPath;
         public static string LastSceneLoaded;
         public static event Action<string> SceneLoaded;
@@ -94,6 +96,7 @@ namespace UnityEngine
             LastSceneLoaded = null;
             loading = null;
             escape = false;
+            PhysicsStep = 0;
             Time.Reset();
             Random.rng = new System.Random(0);
             PlayerPrefs.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for the engine's player loop (engine): magic methods, Start/Update/LateUpdate, coroutines, destroys at the end of the frame.
+// Stand-in for the engine's player loop (engine): magic methods, Start/Update/FixedUpdate/LateUpdate, coroutines, destroys at the end of the frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -131,11 +131,26 @@ namespace UnityEngine
             MonoBehaviour[] all = behaviours.ToArray();
             foreach (MonoBehaviour b in all) if (Live(b) && !b.started) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in all) if (Live(b) && b.started) Call(b, "Update");
-            Physics.Triggers();
+            // physics steps: FixedUpdate, then the triggers; one a frame, or one per EngineHost.PhysicsStep of game time
+            for (int n = PhysicsSteps(); n > 0; n--)
+            {
+                foreach (MonoBehaviour b in all) if (Live(b) && b.started) Call(b, "FixedUpdate");
+                Physics.Triggers();
+            }
             RunRoutines();
             foreach (MonoBehaviour b in all) if (Live(b) && b.started) Call(b, "LateUpdate");
             foreach (var d in doomed.ToArray())
                 if (Time.time >= d.Value - 1e-4f) { doomed.Remove(d); DestroyNow(d.Key); }
+        }
+
+        static float physicsTime;
+
+        static int PhysicsSteps()
+        {
+            if (EngineHost.PhysicsStep <= 0) { physicsTime = Time.time; return 1; }
+            int n = 0;
+            for (; physicsTime + EngineHost.PhysicsStep <= Time.time + 1e-4f; n++) physicsTime += EngineHost.PhysicsStep;
+            return n;
         }
 
         static void RunRoutines()
@@ -153,6 +168,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); routines.Clear(); doomed.Clear();
             cloning = 0;
+            physicsTime = 0;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's physics (engine): colliders and bodies keep values; OverlapSphere and triggers by distance, Raycast hits nothing.
+// Stand-in for the engine's physics (engine): colliders and bodies keep values; OverlapSphere, triggers and Raycast by distance.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -93,7 +93,25 @@ namespace UnityEngine
             p.c.gameObject.SendMessage(message, p.t);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Raycast(origin, direction, out RaycastHit hit, maxDistance, layerMask); }
+
+        // a ray hits the nearest collider on the mask whose object lies within its size of the ray, ahead and within
+        // maxDistance; the point is the ray's point nearest that object
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            Vector3 dir = direction.normalized;
+            float best = float.MaxValue;
+            foreach (Collider c in Collider.all)
+            {
+                if (!Live(c) || (layerMask & 1 << c.gameObject.layer) == 0) continue;
+                float along = Vector3.Dot(c.transform.position - origin, dir);
+                Vector3 point = origin + dir * along;
+                if (along < 0 || along > maxDistance || along >= best || Vector3.Distance(point, c.transform.position) > c.Size) continue;
+                best = along;
+                hitInfo.point = point;
+            }
+            return best != float.MaxValue;
+        }
     }
 }
