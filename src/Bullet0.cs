@@ -172,7 +172,7 @@ public class Bullet0 : Bullet
         curAutoDestroyDelayTime = autoDestroyDelayTime + Tool.time;
         if (attackMode == AttackMode.Loop)
         {
-            // Loop mode starts paused, and Update opens the first damage window.
+            // Loop mode starts paused, and FixedUpdate opens the first damage window.
             curIsPauseAttack = true;
         }
         else
@@ -187,20 +187,6 @@ public class Bullet0 : Bullet
         {
             thisTF.Translate(Vector3.forward * curSpeed * Tool.deltaTime);
         }
-        if (attackMode == AttackMode.Loop)
-        {
-            // Opens a window of one frame every attackCd seconds. Every other frame stays paused,
-            // so OnTriggerStay hits each overlapping target at most once per period.
-            if (curAttackCdTime <= Tool.time)
-            {
-                curAttackCdTime = attackCd + Tool.time;
-                curIsPauseAttack = false;
-            }
-            else
-            {
-                curIsPauseAttack = true;
-            }
-        }
         if (isAutoDestroy)
         {
             if (curAutoDestroyDelayTime <= Tool.time)
@@ -210,6 +196,24 @@ public class Bullet0 : Bullet
                     Data.self.objectPool.SetSpawn(destroyEffectObj, thisTF.position, Quaternion.identity);
                 }
                 Pool.SetRecycleOrDestroy(gameObject);
+            }
+        }
+    }
+    void FixedUpdate()
+    {
+        if (attackMode == AttackMode.Loop)
+        {
+            // Opens a window of one physics step every attackCd seconds, however many steps a
+            // frame holds. Every other step stays paused, so OnTriggerStay hits each overlapping
+            // target once per period.
+            if (curAttackCdTime <= Tool.time)
+            {
+                curAttackCdTime = attackCd + Tool.time;
+                curIsPauseAttack = false;
+            }
+            else
+            {
+                curIsPauseAttack = true;
             }
         }
     }

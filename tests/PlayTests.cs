@@ -171,6 +171,31 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 每0.5秒伤害一次的持续子弹贴在主角身上：物理步长比一帧短（一帧几步）或长（有的帧没有），都是每周期一下
+    // （碰上的那一步只算进入），2秒3下
+    [Theory]
+    [InlineData(0.02f)]
+    [InlineData(0.1f)]
+    public void LoopBulletHitsOncePerPeriodWhateverThePhysicsStep(float physicsStep)
+    {
+        StartPassed(3);
+        Enter(3);
+        EngineHost.PhysicsStep = physicsStep;
+        GameObject pre = new GameObject("LoopBullet", typeof(Rigidbody));
+        pre.SetActive(false);
+        Bullet0 bullet = pre.AddComponent<Bullet0>();
+        pre.GetComponent<BoxCollider>().isTrigger = true;
+        bullet.selfType = Bullet.SelfType.Enemy;
+        bullet.isAttackOneHp = bullet.isPenetrateTarget = true;
+        bullet.attackMode = Bullet0.AttackMode.Loop;
+        bullet.attackCd = 0.5f;
+        int hp = Player.self.curHp;
+        Data.self.objectPool.SetSpawn(pre, Player.self.myTF.position, Quaternion.identity, Player.self.myTF);
+        EngineHost.Wait(2);
+        Assert.Equal(3, hp - Player.self.curHp);
+        Game.NoErrors();
+    }
+
     [Fact]
     public void WinningANewChapterGivesTheBoxStarsAndTheNextChapter()
     {
