@@ -98,7 +98,7 @@ public class ShowSkillEffect : MonoBehaviour
         }
         RaycastHit hit;
         if (spawns[index].isOnGround)
-            if (Physics.Raycast(biont.myTF.position, -Vector3.up, out hit, 100, (int)Data.self.sceneLayerMask))
+            if (Physics.Raycast(point, -Vector3.up, out hit, 100, (int)Data.self.sceneLayerMask))
             {
                 point = hit.point;
             }

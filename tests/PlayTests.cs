@@ -171,6 +171,31 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 敌人放在目标处、贴地的特效：落在主角脚下的地面上，不在敌人脚下
+    [Fact]
+    public void EnemyEffectAtTheTargetLandsOnTheGroundBelowTheHero()
+    {
+        StartPassed(3);
+        Enter(3);
+        WaitFor(() => Data.self.curAttackModeEnemyNum == 1, 5);
+        Transform enemy = Data.self.curAttackModeEnemyBionts[0].transform;
+        Vector3 hero = Player.self.myTF.position;
+        foreach (Vector3 at in new[] { hero, enemy.position })
+        {
+            GameObject ground = new GameObject("ground", typeof(BoxCollider));
+            ground.layer = Data.self.sceneLayer;
+            ground.transform.position = at + -Vector3.up;
+        }
+        GameObject mark = LoadUIScene.Prefab("Mark");
+        GameObject go = LoadUIScene.Child(enemy, "effect");
+        go.SetActive(false);
+        go.AddComponent<ShowSkillEffect>().spawns = new[] { new ShowSkillEffect.Spawn { Objs = new[] { mark }, isOnGround = true, startPoint = ShowSkillEffect.CreatPoint.Target } };
+        go.SetActive(true);
+        Vector3 spawned = Data.self.objectPool.transform.Find("Mark(Clone)").position;
+        Assert.True(Vector3.Distance(hero + -Vector3.up, spawned) < 0.01f, spawned.ToString());
+        Game.NoErrors();
+    }
+
     // 每0.5秒伤害一次的持续子弹贴在主角身上：物理步长比一帧短（一帧几步）或长（有的帧没有），都是每周期一下
     // （碰上的那一步只算进入），2秒3下
     [Theory]
