@@ -17,10 +17,11 @@ public class ParticleAutoScaler : MonoBehaviour
 
     void Update()
     {
-        if (lastLossyScale != thisTF.lossyScale)
+        if (lastLossyScale != thisTF.lossyScale && thisTF.lossyScale.x != 0)
         {
             // The factor is relative to the previous scale, so changes compound. Going from 1 to 2
-            // gives a factor of 2, then going from 2 to 1 gives 0.5.
+            // gives a factor of 2, then going from 2 to 1 gives 0.5. A zero x scale is skipped, so
+            // the next factor is taken from the last scale before it.
             SetScaleParticleSystems(thisTF.lossyScale.x / lastLossyScale.x);
             lastLossyScale = thisTF.lossyScale;
         }

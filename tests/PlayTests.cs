@@ -1,3 +1,4 @@
+using DG.Tweening;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -193,6 +194,24 @@ public class PlayTests
         go.SetActive(true);
         Vector3 spawned = Data.self.objectPool.transform.Find("Mark(Clone)").position;
         Assert.True(Vector3.Distance(hero + -Vector3.up, spawned) < 0.01f, spawned.ToString());
+        Game.NoErrors();
+    }
+
+    // 特效缩到0再放回（弹出效果）：粒子的大小、速度、重力回到原值
+    [Fact]
+    public void EffectScaledToZeroAndBackKeepsItsParticles()
+    {
+        StartPassed(3);
+        Enter(3);
+        GameObject go = LoadUIScene.Child(Player.self.myTF, "effect");
+        ParticleSystem ps = LoadUIScene.Child(go.transform, "particles").AddComponent<ParticleSystem>();
+        ps.gravityModifier = 2;
+        go.AddComponent<ParticleAutoScaler>();
+        go.transform.DOScale(Vector3.zero, 0.2f).SetLoops(2, LoopType.Yoyo);
+        EngineHost.Wait(1);
+        Assert.Equal(1, ps.startSize, 3);
+        Assert.Equal(5, ps.startSpeed, 3);
+        Assert.Equal(2, ps.gravityModifier, 3);
         Game.NoErrors();
     }
 
