@@ -132,12 +132,13 @@ public class SpawnSkill : Skill
             {
                 if (playerRigidbody != null)
                 {
-                    // Gravity is off from the first move until the last move starts.
+                    // Gravity is off from the first move until the last move starts. With a single
+                    // move, that move is also the last, so gravity is back on at once.
                     if (curMoveI == 0)
                     {
                         playerRigidbody.useGravity = false;
                     }
-                    else if (curMoveI == moves.Length - 1)
+                    if (curMoveI == moves.Length - 1)
                     {
                         playerRigidbody.useGravity = true;
                     }
@@ -241,6 +242,11 @@ public class SpawnSkill : Skill
             && isRotated
             && isBlackCameraed)
         {
+            // A yoyo move loops forever, so it stops with the skill.
+            if (moves.Length > 0 && moves[moves.Length - 1].isLoopYoyo)
+            {
+                moveTweener.Kill(false);
+            }
             gameObject.SetActive(false);
         }
     }

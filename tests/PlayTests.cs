@@ -172,6 +172,27 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 主角身上一段往返移动的技能：技能收起时重力恢复，往返停下
+    [Fact]
+    public void OneYoyoMoveSkillEndsWithGravityAndStops()
+    {
+        StartPassed(3);
+        Enter(3);
+        GameObject go = LoadUIScene.Child(Player.self.myTF, "spawnSkill");
+        go.SetActive(false);
+        SpawnSkill skill = go.AddComponent<SpawnSkill>();
+        LoadUIScene.Fill(skill, go.transform, 1);
+        skill.moves = new[] { new SpawnSkill.Move { addLocalV3 = Vector3.up, duration = 0.2f, isLoopYoyo = true, nextInterval = 0.5f } };
+        go.SetActive(true);
+        EngineHost.Wait(1);
+        Assert.False(go.activeSelf);
+        Assert.True(Player.self.GetComponent<Rigidbody>().useGravity);
+        float y = Player.self.myTF.position.y;
+        EngineHost.Wait(0.3f);
+        Assert.Equal(y, Player.self.myTF.position.y);
+        Game.NoErrors();
+    }
+
     // 敌人放在目标处、贴地的特效：落在主角脚下的地面上，不在敌人脚下
     [Fact]
     public void EnemyEffectAtTheTargetLandsOnTheGroundBelowTheHero()
