@@ -95,9 +95,11 @@ public class ChangeTarget : MonoBehaviour
     {
         CurMoveInterval = 0;
         CurMoveI = 0;
+        isMoved = false;
 
         CurRotateInterval = 0;
         CurRotateI = 0;
+        isRotated = false;
 
         // Per-wave counters are marked NonSerialized and must be reset here, or a re-enabled
         // object would resume mid-sequence.
@@ -119,8 +121,6 @@ public class ChangeTarget : MonoBehaviour
 
     void UpdateCheckMove()
     {
-        // isMoved and isRotated are never cleared in OnEnable, so a re-enabled object does not
-        // replay moves or rotations once they finish.
         if (isMoved)
         {
             return;
@@ -134,12 +134,12 @@ public class ChangeTarget : MonoBehaviour
                 if (TargetRigidbody)
                 {
                     // Gravity is off from the first move and back on at the last, so the target
-                    // floats in between; with a single move it stays off.
+                    // floats in between; with a single move it is back on at once.
                     if (CurMoveI == 0)
                     {
                         TargetRigidbody.useGravity = false;
                     }
-                    else if (CurMoveI == _Moves.Length - 1) //最后一个
+                    if (CurMoveI == _Moves.Length - 1) //最后一个
                     {
                         TargetRigidbody.useGravity = true;
                     }

@@ -236,6 +236,32 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 改变目标的位移和旋转：关掉再打开时重新播放
+    [Fact]
+    public void ChangeTargetReplaysMovesAndRotationsWhenEnabledAgain()
+    {
+        StartPassed(3);
+        Enter(3);
+        GameObject go = LoadUIScene.Child(Player.self.myTF, "changeTarget");
+        go.SetActive(false);
+        ChangeTarget change = go.AddComponent<ChangeTarget>();
+        change.TargetTF = LoadUIScene.Child(go.transform, "target").transform;
+        change._Moves = new[] { new ChangeTarget.Move { AddLocalV3 = Vector3.forward, Duration = 0.1f } };
+        change._Rotates = new[] { new ChangeTarget.Rotate { LocalRotateV3 = new Vector3(0, 90, 0) } };
+        change._Active = new ChangeTarget.Active[0];
+        for (int i = 0; i < 2; i++)
+        {
+            change.TargetTF.localPosition = Vector3.zero;
+            change.TargetTF.localEulerAngles = Vector3.zero;
+            go.SetActive(true);
+            EngineHost.Wait(0.5f);
+            Assert.Equal(1, change.TargetTF.localPosition.z, 3);
+            Assert.Equal(90, change.TargetTF.localEulerAngles.y, 3);
+            go.SetActive(false);
+        }
+        Game.NoErrors();
+    }
+
     // 每0.5秒伤害一次的持续子弹贴在主角身上：物理步长比一帧短（一帧几步）或长（有的帧没有），都是每周期一下
     // （碰上的那一步只算进入），2秒3下
     [Theory]
