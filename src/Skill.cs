@@ -99,13 +99,15 @@ public class Skill : MonoBehaviour
     {
         if (isStopByFrozen && biont.curDebuffType == DeBuff.Forzen) { gameObject.SetActive(false); }
         //根据时间开启与关闭招式
-        if (CurSkillStep != null && CurSkillStep.isAutoHide)
+        for (int i = 0; i < CurSkillStepI; i++)
         {
-            // Only the most recently started step can auto-hide. Earlier steps stay on until they
-            // hide themselves or OnDisable runs.
-            if (biont.curAnimatorStateInfo.normalizedTime >= CurSkillStep.HideWithAnim)
+            // A started step auto-hides at its own HideWithAnim, also after a later step started
+            // before that time. A step whose hide time came before the next start was hidden while
+            // it was the current one, and is left alone, since a later step may show that object.
+            if (SkillSteps[i].isAutoHide && biont.curAnimatorStateInfo.normalizedTime >= SkillSteps[i].HideWithAnim
+                && (i == CurSkillStepI - 1 || SkillSteps[i].HideWithAnim > SkillSteps[i + 1].StartWithAnim))
             {
-                CurSkillStep.skillStepTF.gameObject.SetActive(false);
+                SkillSteps[i].skillStepTF.gameObject.SetActive(false);
             }
         }
         if (CurSkillStepI < SkillSteps.Length)

@@ -45,13 +45,15 @@ public class UISkill : MonoBehaviour
 
     private void SetCheckAnimState()
     {
-        if (CurSkillStep != null)
+        for (int i = 0; i < CurSkillStepI; i++)
         {
-            // Only the most recently started step auto-hides. Earlier steps stay visible until
-            // OnDisable.
-            if (CurSkillStep.isAutoHide && biont.curAnimatorStateInfo.normalizedTime >= CurSkillStep.HideWithAnim)
+            // A started step auto-hides at its own HideWithAnim, also after a later step started
+            // before that time. A step whose hide time came before the next start was hidden while
+            // it was the current one, and is left alone, since a later step may show that object.
+            if (SkillSteps[i].isAutoHide && biont.curAnimatorStateInfo.normalizedTime >= SkillSteps[i].HideWithAnim
+                && (i == CurSkillStepI - 1 || SkillSteps[i].HideWithAnim > SkillSteps[i + 1].StartWithAnim))
             {
-                CurSkillStep.skillStepTF.gameObject.SetActive(false);
+                SkillSteps[i].skillStepTF.gameObject.SetActive(false);
             }
         }
         if (CurSkillStepI < SkillSteps.Length && biont.curAnimatorStateInfo.normalizedTime >= SkillSteps[CurSkillStepI].StartWithAnim)

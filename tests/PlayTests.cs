@@ -172,6 +172,26 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 技能两招交叠（第二招在第一招该收起前开始）：两招都到时收起，技能关闭，主角回到移动
+    [Fact]
+    public void SkillWithOverlappingStepsHidesBothAndEnds()
+    {
+        StartPassed(3);
+        Enter(3);
+        WaitFor(() => Data.self.curAttackModeEnemyNum == 1, 5);
+        EngineHost.Wait(5);
+        Skill skill = Player.self._Skills[0];
+        Transform second = LoadUIScene.Child(skill.transform, "step1").transform;
+        second.gameObject.SetActive(false);
+        skill.SkillSteps = new[] { skill.SkillSteps[0], new Skill.SkillStep { StartWithAnim = 0.2f, HideWithAnim = 0.7f, isAutoHide = true, skillStepTF = second } };
+        Game.Click(UiMgr.Self.gamePanel.skillBtn[0].transform);
+        EngineHost.Wait(2);
+        Assert.False(skill.SkillSteps[0].skillStepTF.gameObject.activeSelf);
+        Assert.False(skill.gameObject.activeSelf);
+        Assert.Equal(Player.StateEnum.Move, Player.self.curStateType);
+        Game.NoErrors();
+    }
+
     // 主角身上一段往返移动的技能：技能收起时重力恢复，往返停下
     [Fact]
     public void OneYoyoMoveSkillEndsWithGravityAndStops()

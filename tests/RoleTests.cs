@@ -58,6 +58,32 @@ public class RoleTests
         Game.NoErrors();
     }
 
+    // 展示模型的技能两招交叠（第二招在第一招该收起前开始）：两招都到时收起，技能关闭
+    [Fact]
+    public void ShowModelSkillWithOverlappingStepsCloses()
+    {
+        StartAtRole();
+        UIPlayers hero = UiMgr.Self.roleSelectPanel.movePlayer.mechaParents[0].GetComponentInChildren<UIPlayers>();
+        GameObject go = LoadUIScene.Child(hero.transform, "skill");
+        go.SetActive(false);
+        UISkill skill = go.AddComponent<UISkill>();
+        skill.SkillAnimSpeed = new AnimationCurve();
+        Transform first = LoadUIScene.Child(go.transform, "step0").transform, second = LoadUIScene.Child(go.transform, "step1").transform;
+        first.gameObject.SetActive(false);
+        second.gameObject.SetActive(false);
+        skill.SkillSteps = new[] { new UISkill.SkillStep { HideWithAnim = 0.5f, isAutoHide = true, skillStepTF = first },
+            new UISkill.SkillStep { StartWithAnim = 0.2f, HideWithAnim = 0.7f, isAutoHide = true, skillStepTF = second } };
+        hero._Skills = new[] { skill };
+        hero.SetControlSkill(0);
+        hero.GetComponentInChildren<Animator>().Play("Skill0");   // 动画控制器按SkillI进入技能动作
+        EngineHost.Wait(0.3f);
+        Assert.True(first.gameObject.activeSelf && second.gameObject.activeSelf);
+        EngineHost.Wait(1);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.False(go.activeSelf);
+        Game.NoErrors();
+    }
+
     [Fact]
     public void WeaponBuyAndUpgrade()
     {
