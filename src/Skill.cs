@@ -97,7 +97,7 @@ public class Skill : MonoBehaviour
 
     void SetCheckAnimState()
     {
-        if (isStopByFrozen && biont.curDebuffType == DeBuff.Forzen) { gameObject.SetActive(false); }
+        if (isStopByFrozen && biont.curDebuffType == DeBuff.Forzen) { gameObject.SetActive(false); return; }
         //根据时间开启与关闭招式
         for (int i = 0; i < CurSkillStepI; i++)
         {
