@@ -23,7 +23,12 @@ public class CreatBulletSign : MonoBehaviour
 
     private void OnDisable()
     {
-        // Runs even when no marker was spawned.
-        Pool.SetRecycleOrDestroy(bulletSign);
+        // Only a marker spawned by this enable is recycled; the reference is dropped with it, so a
+        // later enable without ground does not recycle a marker another bullet now uses.
+        if (bulletSign != null)
+        {
+            Pool.SetRecycleOrDestroy(bulletSign);
+            bulletSign = null;
+        }
     }
 }
