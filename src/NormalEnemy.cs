@@ -964,8 +964,8 @@ public class NormalEnemy : Enemy {
 	public override void SetReceiveAttack (int attack, Vector3 force, bool isCrit,hurtEffectType hurtType = hurtEffectType.Normal, DeBuff deBuff = DeBuff.Null,bool isAddForceToBoss = true)
 	{
         // Bosses cannot be hurt before they reach the lane, and no enemy can be hurt during the
-        // death animation.
-        if (isWaitDead || (!isBorned&&isBoss))
+        // death animation or after it, while its death effects play.
+        if (isDead || (!isBorned&&isBoss))
         {
             return;
         }

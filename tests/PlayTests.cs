@@ -307,6 +307,28 @@ public class PlayTests
         Game.NoErrors();
     }
 
+    // 死掉的敌人（死亡动作放完，死亡特效还在放：四次，每0.5秒一次）不再挨打：不加连击
+    [Fact]
+    public void DeadEnemyTakesNoHitsWhileItsDeathEffectsPlay()
+    {
+        StartPassed(3);
+        Enter(3);
+        WaitFor(() => Data.self.curAttackModeEnemyNum == 1, 5);
+        NormalEnemy enemy = Data.self.curAttackModeEnemyBionts[0].GetComponent<NormalEnemy>();
+        enemy._Dead.EffectNum = 4;
+        enemy._Dead.EffectCD = 0.5f;
+        enemy._Dead.EffectObj = enemy.TripEffectObj;
+        enemy.SetReceiveAttack(99999, Vector3.zero);
+        float dead = Time.time;
+        WaitFor(() => Time.time - dead >= 1.5f, 5);
+        Assert.True(enemy.gameObject.activeSelf);
+        int combo = Data.self.curComboNum;
+        enemy.SetReceiveAttack(10, Vector3.zero);
+        Assert.Equal(combo, Data.self.curComboNum);
+        WaitFor(() => !enemy.gameObject.activeSelf, 3);
+        Game.NoErrors();
+    }
+
     [Fact]
     public void WinningANewChapterGivesTheBoxStarsAndTheNextChapter()
     {
