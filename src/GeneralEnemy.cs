@@ -875,6 +875,7 @@ public class GeneralEnemy : Enemy
 		{
 			Pool.SetRecycleOrDestroy (DebuffTFObj);
 		}
+		DebuffTFObj = null;
 	}
 
 	private void setTripEffect ()
@@ -971,6 +972,7 @@ public class GeneralEnemy : Enemy
 			} else
 			{
 				Pool.SetRecycleOrDestroy (DebuffTFObj);
+				DebuffTFObj = null;
 				curDebuffType = DeBuff.Null;
 			}
 			break;
@@ -978,6 +980,7 @@ public class GeneralEnemy : Enemy
 			if (CurDebuffTm <= 0)
 			{
 				Pool.SetRecycleOrDestroy (DebuffTFObj);
+				DebuffTFObj = null;
 				for (int i = 0; i < forzenEffectTFs.Length; i++)
 				{
 					forzenEffectTFs [i].gameObject.SetActive (false);
@@ -992,6 +995,7 @@ public class GeneralEnemy : Enemy
 			if (CurDebuffTm <= 0)
 			{
 				Pool.SetRecycleOrDestroy (DebuffTFObj);
+				DebuffTFObj = null;
 				curDebuffType = DeBuff.Null;
 			} else
 			{

@@ -1136,6 +1136,7 @@ public class NormalEnemy : Enemy {
 		{
 			Pool.SetRecycleOrDestroy(DebuffTFObj);
 		}
+		DebuffTFObj = null;
 	}
 
     void SetChangeMaterial()
@@ -1277,6 +1278,7 @@ public class NormalEnemy : Enemy {
                 else
                 {
                     Pool.SetRecycleOrDestroy(DebuffTFObj);
+                    DebuffTFObj = null;
                     curDebuffType = DeBuff.Null;
                 }
                 break;
@@ -1284,6 +1286,7 @@ public class NormalEnemy : Enemy {
                 if(curDebuffTm <= 0)
                 {
                     Pool.SetRecycleOrDestroy(DebuffTFObj);
+                    DebuffTFObj = null;
                     for (int i = 0; i < forzenEffectTFs.Length; i++)
                     {
                         forzenEffectTFs[i].gameObject.SetActive(false);
@@ -1299,6 +1302,7 @@ public class NormalEnemy : Enemy {
                 if (curDebuffTm <= 0)
                 {
                     Pool.SetRecycleOrDestroy(DebuffTFObj);
+                    DebuffTFObj = null;
                     curDebuffType = DeBuff.Null;
                 }
                 else
