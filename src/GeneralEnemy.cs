@@ -776,7 +776,7 @@ public class GeneralEnemy : Enemy
 		}
 		curHp -= attack;
 		//出现boss状态不应该受力
-		if (isBoss)
+		if (!isBoss)
 		{
 			if (CurStateEnum != StateEnum.Skill && !isBoss)
 			{
