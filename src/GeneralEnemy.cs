@@ -198,9 +198,9 @@ public class GeneralEnemy : Enemy
 	/// <param name="stateEnum">State Enum.</param>
 	public void setChangeState (StateEnum stateEnum)
 	{
-		// While frozen, only a switch to Move is accepted, and it is forced to a standing pose;
-		// attack, hurt, skill, up and dead requests are dropped.
-		if (curDebuffType == DeBuff.Forzen)
+		// While frozen, only a switch to Move or Dead is accepted, and Move is forced to a standing
+		// pose; attack, hurt, skill and up requests are dropped.
+		if (curDebuffType == DeBuff.Forzen && stateEnum != StateEnum.Dead)
 		{
 			if (stateEnum == StateEnum.Move)
 			{
