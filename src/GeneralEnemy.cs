@@ -929,6 +929,11 @@ public class GeneralEnemy : Enemy
 				// tick timer are set only when the debuff type changes.
 				if (debuff != curDebuffType)
 				{
+					// A different debuff first ends the current one at a 0 timer, which recycles its
+					// effect and hides the frozen markers.
+					CurDebuffTm = 0;
+					setCheckCurDebuff ();
+					CurDebuffTm = thisDebuffEffects [i].debuffTm;
 					debuffObj = thisDebuffEffects [i].effect;
 					switch (debuff)
 					{
