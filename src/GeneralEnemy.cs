@@ -1014,7 +1014,7 @@ public class GeneralEnemy : Enemy
 
 	private void setFireDebuff ()
 	{
-		if (curHp < 0)
+		if (curHp <= 0)
 		{
 			if (!isDead)
 			{
@@ -1022,14 +1022,18 @@ public class GeneralEnemy : Enemy
 			}
 		} else
 		{
-			// Burning removes FireReducingValue every ReducingIntervalTm seconds; death from
-			// burning is detected on a later frame once HP is below 0.
+			// Burning removes FireReducingValue every ReducingIntervalTm seconds; a tick that
+			// takes HP to 0 or below kills at once, even on the burn's last frame.
 			if (Tool.time >= ReducingTm + ReducingIntervalTm)
 			{
 				curHp -= FireReducingValue;
 				Data.self.uiPool.SetSpawn (Data.self.uiHurtNumObj, bodyCenterV3)
 					.GetComponent<UINumber> ().SetImaNum (FireReducingValue);
 				ReducingTm = Tool.time;
+				if (curHp <= 0)
+				{
+					setDead ();
+				}
 			}
 		}
 	}

@@ -1317,9 +1317,8 @@ public class NormalEnemy : Enemy {
 
     void setFireDebuff()
 	{
-		// Fire damage can take hp to exactly 0 without killing. Death waits for the next tick
-		// after hp drops below 0.
-		if(curHp < 0)
+		// A fire tick that takes hp to 0 or below kills at once, even on the burn's last frame.
+		if(curHp <= 0)
 		{
             if (!isDead)
             {
@@ -1339,6 +1338,10 @@ public class NormalEnemy : Enemy {
 					SetUiBossHP();
 				}
 				ReducingTm = Tool.time;
+				if(curHp <= 0)
+				{
+					setDead();
+				}
 			}
 		}
 	}
