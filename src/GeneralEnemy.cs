@@ -856,6 +856,10 @@ public class GeneralEnemy : Enemy
 				}
 			}
 		}
+		//计入击杀，移出当前房间的敌人（OnEnable 时加入）
+		Data.self.curAttackModeEnemyNum--;
+		Data.self.curKillEnemyNum++;
+		Data.self.curAttackModeEnemyBionts.Remove (this);
 	}
 
 	void OnDisable ()
