@@ -34,10 +34,11 @@ public class ChapterTests
         Assert.Equal(19, (int)Data.self.saveStrength);
     }
 
-    // 通关不到第2章时随便进，不花体力；之后超过下一章的点了没反应；头目章先开头目面板；
+    // 通关不到第2章时进下一章不花体力；超过下一章的点了没反应；头目章先开头目面板；
     // 体力不够：确认后花20钻石买10体力再进；钻石也不够：确认后去计费（未支付：什么都不给）
     [Theory]
-    [InlineData(0, 5, 0, 0, true, 0, 0)]
+    [InlineData(0, 1, 0, 0, true, 0, 0)]
+    [InlineData(0, 5, 0, 0, false, 0, 0)]
     [InlineData(3, 5, 20, 20, false, 20, 20)]
     [InlineData(3, 4, 20, 20, true, 19, 20)]
     [InlineData(4, 5, 20, 20, true, 19, 20)]

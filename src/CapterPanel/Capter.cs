@@ -400,6 +400,11 @@ namespace CapterPanel
           
                 int current = (int)_params[0];
                 selectLevel = current;
+                // Only chapters up to the next one can be entered; later ones ignore clicks.
+                if (selectLevel - (int)Data.self.savePassChapterI > 1)//判断是否超过下个章节
+                {
+                    return;
+                }
                 if ((int)Data.self.savePassChapterI < 0)
                 {
                     goIntoLevel();
