@@ -99,6 +99,20 @@ public class ShopTests
         Game.NoErrors();
     }
 
+    // 免费礼包配置的下一步既不是1也不是2：领完整个双倍礼包关掉，返回键重新可用
+    [Fact]
+    public void FreeGiftWithNoNextStepCloses()
+    {
+        System.IO.File.WriteAllText("packs.json", PurchaseTests.PackList("1", "3_2_100_5", ""));
+        try { ChapterPlay.StartPassed(1, "saveGotAwardNum i 7"); } finally { System.IO.File.Delete("packs.json"); }
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        Game.Click("UiMgr/Canvas/doubleGift/freeBag0/get");
+        Assert.Equal(1100, (int)Data.self.saveCoin);
+        Assert.False(UiMgr.Self.doubleGift.gameObject.activeSelf);
+        Assert.True(UiMgr.Self.isCanBack);
+        Game.NoErrors();
+    }
+
     // 先弹确认框的计费渠道（BWC=1）：商城里不是礼包的计费点先弹出对应的确认框，确认框的购买才去计费，关闭不买；礼包直接计费
     [Fact]
     public void ConfirmPopUpBeforeChargeOnBwcChannel()

@@ -13,8 +13,8 @@ namespace DoubleGift
 
         /// <summary>
         /// Grants the free reward for the row matching the current UI position, then advances the
-        /// chain by that row's one: 1 leads to freeBag1, 2 to smallBag, anything else ends with no
-        /// follow-up.
+        /// chain by that row's one: 1 leads to freeBag1, 2 to smallBag, anything else closes the
+        /// chain.
         /// </summary>
         void Get(GameObject _listener, System.Object _args, params object[] _params)
         {
@@ -27,7 +27,7 @@ namespace DoubleGift
                     Data.self.SetSaveData();
                     UiMgr.Self.PlayAfterBuy();
 
-                    // Hides only this bag; the DoubleGift parent remains active for the next step.
+                    // Hides only this bag; the DoubleGift parent remains active for the next step, if any.
                     gameObject.SetActive(false);
 
                     if (AldeniaManager.self.doubleGift[i].one == 1)
@@ -37,6 +37,10 @@ namespace DoubleGift
                     else if (AldeniaManager.self.doubleGift[i].one == 2)
                     {
                         UiMgr.Self.doubleGift.ShowSmall();
+                    }
+                    else
+                    {
+                        UiMgr.Self.doubleGift.gameObject.SetActive(false);
                     }
 
 
