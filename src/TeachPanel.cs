@@ -152,12 +152,13 @@ public class TeachPanel : MonoBehaviour
 
     public void SetStartTeach(TeachEnum teachEnum)
     {
-        // A running tutorial blocks any other one; asking again for the same tutorial restarts it
-        // from stage 0.
+        // A running tutorial blocks any other one; asking again for the same tutorial puts back
+        // the current stage and restarts it from stage 0.
         if (isTeaching)
         {
             if (curTeachEnum == teachEnum)
             {
+                SetHideTeach(curTeachStages[curStageI]);
                 curStageI = 0;
             }
             else

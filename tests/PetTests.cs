@@ -141,6 +141,26 @@ public class PetTests
         Assert.Same(UiMgr.Self.teachPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
     }
 
+    // 选关教学的第二步（点第2章，暂停）时退回选人：同一段教学重新开始，第二步的按钮放回原处、暂停解除
+    [Fact]
+    public void RestartedTeachPutsBackItsCurrentStage()
+    {
+        ChapterPlay.StartPassed(0, "saveIsPlayerUp i 1");
+        TeachPanel teach = UiMgr.Self.teachPanel;
+        Transform cap = ChapterPlay.Chapter(1), capParent = cap.parent;
+        var move = new TeachPanel.TeachMove { TeachTF = cap, OriginalParentTF = capParent };
+        teach.secondCapterTeachStages = new[] { teach.secondCapterTeachStages[0], new TeachPanel.TeachStage { _teachMoves = new[] { move }, isPause = true } };
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        Game.Click(UiMgr.Self.roleSelectPanel.next.transform);
+        Assert.Same(teach.transform, cap.parent);
+        Game.Click(UiMgr.Self.CapterPanelTF.close.transform);
+        EngineHost.Wait(1);
+        Assert.Equal(0, teach.curStageI);
+        Assert.Same(capParent, cap.parent);
+        Assert.Equal(1, Time.timeScale);
+        Game.NoErrors();
+    }
+
     // 旧存档留下的武器解锁动画：播完清掉标记
     [Fact]
     public void WeaponUnlockShowsOnceThenClearsFlag()
