@@ -366,27 +366,29 @@ public class TeachPanel : MonoBehaviour
         }
 
 
-        // A Click stage turns off only the drag tween matching FingerUp. The other drag tween and
-        // any scale left from an earlier Drag stage stay as they were.
+        // A Click stage turns off both drag tweens and undoes the shrink of an earlier Drag stage.
         switch (teachStage._handEnum)
         {
             case HandEnum.Click:
                 HandRTF.localPosition = new Vector3(20, -53, 0);
        
+                HandParentRTF.localScale = Vector3.one;
                 handDoScale.enabled = true;
                 if (teachStage.FingerUp)
                 {
                     handDoMoveRectUp.enabled = false;
+                    handDoMoveRectDown.enabled = false;
                 }
                 else
                 {
                     handDoMoveRectDown.enabled = false;
+                    handDoMoveRectUp.enabled = false;
                 }
 
                 break;
 
             case HandEnum.Drag:
-                // Drag shrinks the hand to 65%, and Click never resets this scale.
+                // Drag shrinks the hand to 65%; a Click stage sets it back.
                 HandParentRTF.localScale = new Vector3(0.65f, 0.65f, 1f);
                 handDoScale.enabled = false;
 
