@@ -68,6 +68,11 @@ public class TimeLimitBag : MonoBehaviour
         // Rotates through the unbought bags one per hour. With three unbought bags, hour 14 picks
         // index 2.
         BagI = DateTime.Now.Hour % UnBuiedBagsNum;
+        // The bag shown before is hidden first, so only this hour's bag shows.
+        xcTF.gameObject.SetActive(false);
+        xgTF.gameObject.SetActive(false);
+        petTF.gameObject.SetActive(false);
+        vipTF.gameObject.SetActive(false);
         switch (bagTypes[BagI])
         {
             case BagType.XC:

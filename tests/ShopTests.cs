@@ -42,6 +42,30 @@ public class ShopTests
         Game.NoErrors();
     }
 
+    // 选人界面的限时礼包：买下另一个礼包后再回到选人界面，轮换可能换到别的礼包，也只显示一个
+    // （0、11、12、23点时买哪一个都换不到别的礼包）
+    [Fact]
+    public void TimeLimitBagShowsOneBagAfterAPurchaseMovesTheRotation()
+    {
+        ChapterPlay.StartPassed(5, "saveIsTeachWeaponSelect i 1", "Player0Level i 1");
+        Game.Click("UiMgr/Canvas/startPanel/StartBtn/0");
+        TimeLimitBag bag = UiMgr.Self.roleSelectPanel.GetComponentInChildren<TimeLimitBag>();
+        Transform[] bags = { bag.xcTF, bag.xgTF, bag.petTF, bag.vipTF };
+        System.Action<bool>[] bought = { v => Data.self.saveXiangchengBag = v, v => Data.self.saveXiaoguoBag = v, v => Data.self.savePetBag = v, v => Data.self.saveIsVip3 = v };
+        int shown = System.Array.FindIndex(bags, t => t.gameObject.activeSelf);
+        for (int b = 0; b < 4; b++)
+        {
+            if (b == shown) continue;
+            bought[b](true);
+            Game.Click("UiMgr/Canvas/roleSelectPanel/next");
+            EngineHost.PressEscape();
+            EngineHost.Step();
+            Assert.Single(bags, t => t.gameObject.activeSelf);
+            bought[b](false);
+        }
+        Game.NoErrors();
+    }
+
     static int Seconds(UnityEngine.UI.Text minute, UnityEngine.UI.Text second)
     {
         return int.Parse(minute.text.TrimEnd('〞')) * 60 + int.Parse(second.text.TrimEnd('′'));
