@@ -270,9 +270,7 @@ public class AchievePanel : MonoBehaviour
                 break;
             case "8":
                 Data.self.curReviveNum += int.Parse(data[2]);//复活                
-                // The popup always shows "× 1" here, whatever amount was added to the revive
-                // count.
-                this.showSendAchieve(achieveType.Resurgence, 1);
+                this.showSendAchieve(achieveType.Resurgence, int.Parse(data[2]));
                 break;
             case "10":
                 // Weapon save slots 1 to 3 map to icon indices 0 to 2; save slot 0 is never
