@@ -27,9 +27,10 @@ namespace GamePanel
         private void OnEnable()
         {
             // Fly acts as a sentinel so the first Update after enabling compares against it and
-            // refreshes visibility for the current mode.
+            // refreshes visibility for the current mode; Fly itself brings no change there, so the
+            // children are shown here only in Attack mode.
             OldGameMode = GameMode.Fly;
-            if (Data.self.savePassChapterI >= 2)
+            if (Data.self.savePassChapterI >= 2 && UiMgr.Self.gamePanel.TemGameMode == GameMode.Attack)
                 ChildrenTF.gameObject.SetActive(true);
             else
                 ChildrenTF.gameObject.SetActive(false);
