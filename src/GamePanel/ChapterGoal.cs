@@ -93,7 +93,7 @@ namespace GamePanel
 				s.gameObject.SetActive(true);
 				// For example, 125.7 s shows "(02" and "05)".
 				float sec = UiMgr.Self.curRemainGameTime;
-				var _m = sec > 60?"0"+((int)sec/60).ToString():"00";
+				var _m = (int)sec/60>=10?((int)sec/60).ToString():"0"+((int)sec/60).ToString();
 				var _s = (int)sec%60>=10?((int)sec%60).ToString():"0"+((int)sec%60).ToString();
 				// Zero or negative time is forced to 00:00. Otherwise a negative remainder such as
 				// -3 would print as "0-3".
