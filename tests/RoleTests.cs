@@ -97,6 +97,14 @@ public class RoleTests
         Assert.Equal(2, (int)w.weaponLevel);
         Assert.Equal(1, (int)w.weaponStageI);
         Assert.Equal(200, (int)Data.self.saveCoin);
+
+        // 上一把的图还在升起时换武器：只有选中的这把升起
+        Game.Click(Weapon + "weaponImgClick/Btn2");
+        Game.Click(Weapon + "weaponImgClick/Btn1");
+        EngineHost.Wait(1);
+        Func<int, float> y = i => Game.Find(Weapon + "weaponImgClick/Btn" + i + "/Img").transform.localPosition.y;
+        Assert.Equal(y(0), y(2));
+        Assert.NotEqual(y(0), y(1));
         Game.NoErrors();
     }
 

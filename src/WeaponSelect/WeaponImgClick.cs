@@ -93,6 +93,7 @@ namespace WeaponSelect
         {
             for (int i = 0; i < childCount; i++)
             {
+                WeaponImg[i].GetComponent<RectTransform>().DOKill();
                 WeaponImg[i].GetComponent<RectTransform>().anchoredPosition3D = InitPoss[i];
                 WeaponImg[i].transform.GetChild(0).gameObject.SetActive(false);
             }
