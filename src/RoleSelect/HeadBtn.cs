@@ -56,6 +56,7 @@ namespace RoleSelect
         {
             for (int i = 0; i < childCount; i++)
             {
+                HeadImg[i].GetComponent<RectTransform>().DOKill();
                 HeadImg[i].GetComponent<RectTransform>().anchoredPosition3D = InitPoss[i];
                 HeadImg[i].GetChild(0).gameObject.SetActive(false);
             }
