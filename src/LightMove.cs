@@ -20,6 +20,7 @@ public class LightMove : MonoBehaviour
     void OnEnable()
     {
         GetPos();
+        LightTF.DOKill();
         LightTF.localPosition = ThreePos[0];
         LightTF.gameObject.SetActive(true);
         // Loops forever, one full lap every IntervalTime seconds. OriPos must be set before the
@@ -35,6 +36,7 @@ public class LightMove : MonoBehaviour
         ThreePos[1].x = -OriPos.x;
 
         ThreePos[2] = -OriPos;
+        ThreePos[2].z = OriPos.z;
 
         ThreePos[3] = OriPos;
         ThreePos[3].y = -OriPos.y;
