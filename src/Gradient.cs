@@ -34,13 +34,12 @@ public class Gradient : BaseVertexEffect
                 if (y > topY) { topY = y; }
                 else if (y < bottomY) { bottomY = y; }
             }
-            // This is 0 when all vertices share one y; the lerp factor then becomes NaN or
-            // infinite instead of a value from 0 to 1.
+            // This is 0 when all vertices share one y; every vertex then takes bottomColor.
             float uiElementHeight = topY - bottomY;
             for (i = 0; i < count; i++)
             {
                 UIVertex uiVertex = vertexList[i];
-                uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y - bottomY) / uiElementHeight);
+                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y - bottomY) / uiElementHeight : 0);
                 vertexList[i] = uiVertex;
             }
         }
