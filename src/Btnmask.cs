@@ -55,7 +55,7 @@ public class Btnmask : MonoBehaviour
             // Both tweens loop forever and ignore timeScale, so they animate while the game is
             // paused. OnDisable kills them.
             lightScal.transform.DOScale(ScaleV3, time).SetEase(Ease.Linear).SetLoops(-1).SetUpdate(true);
-            lightScal.DOColor(new Color(255, 255, 255, 0), time).SetLoops(-1).SetUpdate(true);
+            lightScal.DOColor(new Color(1, 1, 1, 0), time).SetLoops(-1).SetUpdate(true);
         }
     }
     private void OnDisable()
