@@ -23,8 +23,8 @@ public class DoLocalScaleMove : MonoBehaviour {
     }
     void OnEnable()
     {
-        ThisTF.DOLocalMove(GoalV3, Time).SetEase(Ease.Linear);
-        ThisTF.DOScale(GoalScale, Time).SetEase(Ease.Linear);
+        ThisTF.DOLocalMove(GoalV3, Time).SetEase(Ease.Linear).SetUpdate(isUnscaled);
+        ThisTF.DOScale(GoalScale, Time).SetEase(Ease.Linear).SetUpdate(isUnscaled);
     }
     void OnDisable()
     {
