@@ -418,12 +418,6 @@ namespace CapterPanel
                     else
                     {
                         selectLevel = current;
-                        // Only chapters up to the next one can be entered; later ones ignore
-                        // clicks.
-                        if (selectLevel - (int)Data.self.savePassChapterI > 1)//判断是否超过下个章节
-                        {
-                            return;
-                        }
                         if (!SetCheckDataUpdate(selectLevel))//是不是直接进入关卡
                         {
                             // Boss chapters go through the boss panel; others cost 1 stamina and 0
