@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        static float L(float a, float b, float x)
+        static float Lerp(float a, float b, float x)
         {
             return a + (b - a) * x;
         }
@@ -22,7 +22,7 @@ namespace DG.Tweening
             return new Tweener(t, duration, () =>
             {
                 float from = t.position.y;
-                return x => { Vector3 p = t.position; p.y = L(from, to, x); t.position = p; };
+                return x => { Vector3 p = t.position; p.y = Lerp(from, to, x); t.position = p; };
             });
         }
 
@@ -31,7 +31,7 @@ namespace DG.Tweening
             return new Tweener(t, duration, () =>
             {
                 float from = t.position.z;
-                return x => { Vector3 p = t.position; p.z = L(from, to, x); t.position = p; };
+                return x => { Vector3 p = t.position; p.z = Lerp(from, to, x); t.position = p; };
             });
         }
 
@@ -45,7 +45,7 @@ namespace DG.Tweening
             return new Tweener(t, duration, () =>
             {
                 float from = t.localPosition.x;
-                return x => { Vector3 p = t.localPosition; p.x = L(from, to, x); t.localPosition = p; };
+                return x => { Vector3 p = t.localPosition; p.x = Lerp(from, to, x); t.localPosition = p; };
             });
         }
 
@@ -54,7 +54,7 @@ namespace DG.Tweening
             return new Tweener(t, duration, () =>
             {
                 float from = t.localPosition.y;
-                return x => { Vector3 p = t.localPosition; p.y = L(from, to, x); t.localPosition = p; };
+                return x => { Vector3 p = t.localPosition; p.y = Lerp(from, to, x); t.localPosition = p; };
             });
         }
 
