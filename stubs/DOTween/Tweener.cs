@@ -21,7 +21,7 @@ namespace DG.Tweening
         System.Func<System.Action<float>> setup;
         System.Action<float> apply;
         float duration, elapsed;
-        int loops = 1, done;
+        int loops = 1, loopsDone;
         LoopType loopType;
         bool unscaled;
         TweenCallback onComplete;
@@ -58,18 +58,18 @@ namespace DG.Tweening
             elapsed += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
             while (elapsed >= duration)
             {
-                if (loops != -1 && done + 1 >= loops)
+                if (loops != -1 && loopsDone + 1 >= loops)
                 {
                     alive = false;
-                    apply(Part(done, 1));
+                    apply(Part(loopsDone, 1));
                     if (onComplete != null) onComplete();
                     return;
                 }
-                done++;
+                loopsDone++;
                 elapsed -= duration;
                 if (duration <= 0) break;
             }
-            apply(Part(done, duration > 0 ? elapsed / duration : 1));
+            apply(Part(loopsDone, duration > 0 ? elapsed / duration : 1));
         }
 
         // Yoyo 的奇数圈倒着走
