@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug (engine): log lines to the console.
+// Stand-in for UnityEngine.Debug and Gizmos (engine): log lines to the console; gizmos draw nothing.
 using System;
 
 namespace UnityEngine
