@@ -750,7 +750,7 @@ public class Data : MonoBehaviour
         deathLog.achieveStar = saveMissions[curChapterI];
         deathLog.coinGet = curCoinGetNum;
         deathLog.capterTime = (int)Time.timeSinceLevelLoad;
-        deathLog.hard = (int)ChapterMgr.self.mainChapters[curChapterI].enemyLevelI;
+        deathLog.hard = ChapterMgr.self.mainChapters[curChapterI].enemyLevelI;
         // The fields are joined with underscores: item id, level, pet item id or 0, pet level or
         // 0, weapon item id, weapon level, then a fixed tail. A pet index of -1 logs zeros for the
         // pet fields.
