@@ -288,7 +288,7 @@ public class UiMgr : MonoBehaviour
 	/// Four slots, one per playable character; setFightingPower indexes Data.self players by the
 	/// same position, so those arrays need at least this many entries.
 	/// </summary>
-	[NonSerialized] public savaData[] uselessData = new savaData[4];
+	[NonSerialized] public savaData[] playerStats = new savaData[4];
 
 	[NonSerialized] public bool IsAutoFight = false;
 
@@ -323,18 +323,18 @@ public class UiMgr : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		Self = this;
 
-		for (int i = 0; i < uselessData.Length; i++)
+		for (int i = 0; i < playerStats.Length; i++)
 		{
-			uselessData[i] = new savaData();
+			playerStats[i] = new savaData();
 		}
 
 		setFightingPower();
 		// Snapshot of each character's power at startup, taken after setFightingPower so it holds
 		// computed values rather than zeros.
-		playerOldPower = new float[uselessData.Length];
-		for (int i = 0; i < uselessData.Length; i++)
+		playerOldPower = new float[playerStats.Length];
+		for (int i = 0; i < playerStats.Length; i++)
 		{
-			playerOldPower[i] = uselessData[i].FightingPower;
+			playerOldPower[i] = playerStats[i].FightingPower;
 		}
 
 		IsAutoFight = false;
@@ -346,12 +346,12 @@ public class UiMgr : MonoBehaviour
 	/// </summary>
 	public void setFightingPower()
 	{
-		for (int p = 0; p < uselessData.Length; p++)
+		for (int p = 0; p < playerStats.Length; p++)
 		{
 			int tLevel = Data.self._savePlayers[p].level;
 			int tMaxOneHp = Data.self.players[p].maxHpAddWithLevel;
 
-			uselessData[p].curHp = Data.self.players[p].maxHpBase + (tLevel) * tMaxOneHp;
+			playerStats[p].curHp = Data.self.players[p].maxHpBase + (tLevel) * tMaxOneHp;
 
 			var tempWeaponPower = getWeaponProperty(p,
 				Data.self._savePlayers[p].weaponI,
@@ -362,21 +362,21 @@ public class UiMgr : MonoBehaviour
 			float[] currPetPower = getAllPetPrperty(false);
 
 			// The pet hp bonus is truncated to int before it is added to curHp.
-			uselessData[p].curHp += (int) currPetPower[0];
-			uselessData[p].damage = tempWeaponPower[0] + currPetPower[1];
-			uselessData[p].critical = tempWeaponPower[1] + currPetPower[2];
-			uselessData[p].defense = PlayerProperty[p].maxDefenseBase +
+			playerStats[p].curHp += (int) currPetPower[0];
+			playerStats[p].damage = tempWeaponPower[0] + currPetPower[1];
+			playerStats[p].critical = tempWeaponPower[1] + currPetPower[2];
+			playerStats[p].defense = PlayerProperty[p].maxDefenseBase +
 			                         tLevel * PlayerProperty[p].DefenseAddWithLevel + currPetPower[3];
-			uselessData[p].curSkillHurt =
+			playerStats[p].curSkillHurt =
 				PlayerProperty[p].maxSkillHurtBase + tLevel * PlayerProperty[p].SkillHurtAddWithLevel;
-			uselessData[p].arp = tempWeaponPower[2];
+			playerStats[p].arp = tempWeaponPower[2];
 
 			// Half of hp plus damage, defense and armour pierce, scaled per character and
 			// truncated. Example: hp 1000, damage 200, defense 50, arp 30, coefficient 1.2 gives
 			// (500+280)*1.2 = 936.
-			uselessData[p].FightingPower =
-				(int) ((uselessData[p].curHp * 0.5f + uselessData[p].damage + uselessData[p].defense +
-				        uselessData[p].arp) * PlayerProperty[p].powerCoeffi);
+			playerStats[p].FightingPower =
+				(int) ((playerStats[p].curHp * 0.5f + playerStats[p].damage + playerStats[p].defense +
+				        playerStats[p].arp) * PlayerProperty[p].powerCoeffi);
 		}
 	}
 

@@ -56,7 +56,7 @@ namespace PetSelect
             // The max level of 15 is hard-coded here and in the bar maxima below, independent of
             // maxLevel in upPetCost.
             level.text = petLevel_Int.ToString() + "/15";
-            int Power = UiMgr.Self.uselessData[curPlayerI].FightingPower;
+            int Power = UiMgr.Self.playerStats[curPlayerI].FightingPower;
             PowerText.text = Power.ToString();
 
             // The bar maximum adds a margin of +15 for skill and +200 for life, so even with the

@@ -77,7 +77,7 @@ namespace RoleSelect
             // The maximum shown is fixed at 50, not RoleMaxlevel.
             level.text = curPlayerLevel.ToString() + "/" + "50";
 
-            int tempfightPower = UiMgr.Self.uselessData[curPlayerI].FightingPower;
+            int tempfightPower = UiMgr.Self.playerStats[curPlayerI].FightingPower;
             if (Data.self.isCurNew)
             {
                 // Evolved roles show 10% more, e.g. 1000 becomes 1100.

@@ -73,7 +73,7 @@ namespace WeaponSelect
             SetWeaponStage();
             nameText.text = Names[curPlayerI].nameStr[curWeaponI];
 
-            int allNum = UiMgr.Self.uselessData[curPlayerI].FightingPower;
+            int allNum = UiMgr.Self.playerStats[curPlayerI].FightingPower;
             PowerText.text = allNum.ToString();
 
             // Bar maximum is the level-5 attack plus a flat 50, e.g. base 100 and +20 per level
