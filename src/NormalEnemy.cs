@@ -1017,7 +1017,7 @@ public class NormalEnemy : Enemy {
 		{
 			// Each hurt effect is only spawned while 4 or fewer are active, which caps pooled
 			// effects under rapid hits.
-			if (Data.self.objectPool.GetActiveObj(HurtEffectObjs[i]) <= 4)
+			if (Data.self.objectPool.GetActiveCount(HurtEffectObjs[i]) <= 4)
 			{
 				Data.self.objectPool.SetSpawn(HurtEffectObjs[i], bodyCenterV3,Quaternion.identity);
 			}
@@ -1225,7 +1225,7 @@ public class NormalEnemy : Enemy {
 					// When more than 4 of this debuff effect are active, the loop continues to
 					// later entries. The debuff is not applied, but curDebuffTm has already been
 					// reset to 0.
-					if(debuffObj != null && Data.self.objectPool.GetActiveObj(debuffObj)>4)
+					if(debuffObj != null && Data.self.objectPool.GetActiveCount(debuffObj)>4)
 						continue;
 
 					switch(debuff)

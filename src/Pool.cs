@@ -74,7 +74,7 @@ public class Pool : MonoBehaviour
     /// <summary>
     /// 该预制体当前显示的复制体数量
     /// </summary>
-    public int GetActiveObj(GameObject prefab)
+    public int GetActiveCount(GameObject prefab)
     {
         List<GameObject> list;
         if (!objs.TryGetValue(prefab, out list))
