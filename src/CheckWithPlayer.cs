@@ -11,8 +11,7 @@ public class CheckWithPlayer : MonoBehaviour
     {
         if (Player.self != null)
         {
-            Vector3 X = Player.self.myTF.position;
-            float playerZ = X.z;
+            float playerZ = Player.self.myTF.position.z;
             // The check passes only when the player is more than distance ahead along +z. For
             // example, a player at z 25 and this object at z 12 with distance 10 gives 13 > 10.
             if (playerZ - transform.position.z > distance)
