@@ -58,10 +58,9 @@ public class Coin : MonoBehaviour
             tempWaitTm += Tool.deltaTime;
         }
 
-        Vector3 t = Player.self.myTF.position;
         // Coins more than 10 units behind the player on z are deactivated, whether or not they
         // were collected.
-        if (t.z - 10 > ThisTF.position.z) //消失距離
+        if (Player.self.myTF.position.z - 10 > ThisTF.position.z) //消失距離
         {
             gameObject.SetActive(false);
         }
