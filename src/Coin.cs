@@ -95,15 +95,15 @@ public class Coin : MonoBehaviour
 
         // There is an even chance of bursting forward or backward along z.
         int odd = UnityEngine.Random.Range(0, 100);
-        float dory, hight;
+        float targetZ, hight;
         if (odd >= 50)
         {
-            dory = UnityEngine.Random.Range(ThisTF.position.z + ExplodeRadiusMin, ThisTF.position.z + ExplodeRadiusMax); //爆開金幣時的Z運動軸
+            targetZ = UnityEngine.Random.Range(ThisTF.position.z + ExplodeRadiusMin, ThisTF.position.z + ExplodeRadiusMax); //爆開金幣時的Z運動軸
         }
         else
         {
             // Here Min and Max are both subtracted, so the backward range runs from -Min to -Max.
-            dory = UnityEngine.Random.Range(ThisTF.position.z - ExplodeRadiusMin, ThisTF.position.z - ExplodeRadiusMax);
+            targetZ = UnityEngine.Random.Range(ThisTF.position.z - ExplodeRadiusMin, ThisTF.position.z - ExplodeRadiusMax);
         }
 
         hight = UnityEngine.Random.Range(ExplodeHighMin, ExplodeHighMax);
@@ -112,7 +112,7 @@ public class Coin : MonoBehaviour
         stayForMove = true;
         tempWaitTm = 0;
         // Both tweens last 0.5 seconds; the y target is taken from the height at call time.
-        ThisTF.DOMoveZ(dory, 0.5f);
+        ThisTF.DOMoveZ(targetZ, 0.5f);
         ThisTF.DOMoveY(ThisTF.position.y + hight, 0.5f);
     }
 
