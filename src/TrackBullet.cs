@@ -27,10 +27,8 @@ public class TrackBullet : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Quaternion q;
-        Vector3 p = myTF.position;
         // The bullet is recycled once it is more than 8 units past the main camera along z.
-        if (p.z > Camera.main.transform.position.z + 8)//超出
+        if (myTF.position.z > Camera.main.transform.position.z + 8)//超出
         {
             //子弹隐藏
             Pool.SetRecycleOrDestroy(gameObject);
@@ -39,8 +37,7 @@ public class TrackBullet : MonoBehaviour
         if (isCanTrack && targetTF != null)
         {
             distance = Vector3.Distance(myTF.position, targetTF.myTF.position);
-            q = Quaternion.LookRotation(targetTF.bodyCenterV3 - myTF.position, Vector3.up);
-            myTF.rotation = q;
+            myTF.rotation = Quaternion.LookRotation(targetTF.bodyCenterV3 - myTF.position, Vector3.up);
             // An inactive target also recycles the bullet, but this frame's move still runs.
             if (!targetTF.gameObject.activeSelf)
             {
