@@ -31,10 +31,9 @@ public class ArcBullet : MonoBehaviour
     {
         if (Camera.main != null)
         {
-            Vector3 temp_pos = myTF.position;
             // Recycled once it is more than 8 units past the camera on z. This check runs even
             // during the start delay.
-            if (temp_pos.z > (Camera.main.transform.position.z + 8f))
+            if (myTF.position.z > (Camera.main.transform.position.z + 8f))
             {
                 Pool.SetRecycleOrDestroy(this.gameObject);
                 return;
