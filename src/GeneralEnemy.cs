@@ -573,15 +573,15 @@ public class GeneralEnemy : Enemy
 					isRetreat = false;
 					setChangeState (StateEnum.Move);
 				}
-				float targetMoveV3;
+				float targetMoveZ;
 				if (targetTF.position.z > myTF.position.z)
 				{
 					// The boss holds 3.5 units from a frozen player on its current side, within a
 					// 0.5 tolerance, then casts skill 2 once its cooldown is ready.
-					targetMoveV3 = targetTF.position.z - 3.5f;
-					if (Mathf.Abs (myTF.position.z - targetMoveV3) > 0.5f)
+					targetMoveZ = targetTF.position.z - 3.5f;
+					if (Mathf.Abs (myTF.position.z - targetMoveZ) > 0.5f)
 					{
-						if (myTF.position.z < targetMoveV3)
+						if (myTF.position.z < targetMoveZ)
 						{
 							curMoveMode = MoveMode.Right;
 						} else
@@ -594,10 +594,10 @@ public class GeneralEnemy : Enemy
 					}
 				} else
 				{
-					targetMoveV3 = targetTF.position.z + 3.5f;
-					if (Mathf.Abs (myTF.position.z - targetMoveV3) > 0.5f)
+					targetMoveZ = targetTF.position.z + 3.5f;
+					if (Mathf.Abs (myTF.position.z - targetMoveZ) > 0.5f)
 					{
-						if (myTF.position.z < targetMoveV3)
+						if (myTF.position.z < targetMoveZ)
 						{
 							curMoveMode = MoveMode.Right;
 						} else
@@ -609,7 +609,7 @@ public class GeneralEnemy : Enemy
 						curMoveMode = MoveMode.Stop;
 					}
 				}
-				if (Mathf.Abs (myTF.position.z - targetMoveV3) <= 0.5f && curSkillCd <= 0 && CurStateEnum != StateEnum.Dead)
+				if (Mathf.Abs (myTF.position.z - targetMoveZ) <= 0.5f && curSkillCd <= 0 && CurStateEnum != StateEnum.Dead)
 				{
 					// Skill slot 2 is fixed for this condition, so a boss using it needs at least
 					// three skills.
