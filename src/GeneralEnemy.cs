@@ -332,8 +332,7 @@ public class GeneralEnemy : Enemy
 				Collider[] cols = Physics.OverlapSphere (bodyCenterV3, bodyRadius + AttackDistance, Data.self.playerLayerMask);
 				foreach (Collider col in cols)
 				{
-					var thisCoverV3 = col.transform.position - myTF.position;
-					if (Vector3.Angle (thisCoverV3, myTF.forward) < 90)
+					if (Vector3.Angle (col.transform.position - myTF.position, myTF.forward) < 90)
 					{
 						//发起伤害
 						col.GetComponent <Player> ().SetReceiveAttack (NormalAttacks [curAttackI].curAttack, NormalAttacks [curAttackI].Force);
