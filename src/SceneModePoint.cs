@@ -368,16 +368,16 @@ public class SceneModePoint : MonoBehaviour
         float height = 0;
         if (BossI == 0)
         {
-            float tempMinDis = 0;
+            float maxDoorDis = 0;
             tempI = 0;
 
             // The first boss takes the door farthest from the player along z. Because the test is
             // >=, a tie goes to the later door.
             for (int i = 0; i < DoorTFs.Length; i++)
             {
-                if (Mathf.Abs(Player.self.myTF.position.z - DoorTFs[i].position.z) >= tempMinDis)
+                if (Mathf.Abs(Player.self.myTF.position.z - DoorTFs[i].position.z) >= maxDoorDis)
                 {
-                    tempMinDis = Mathf.Abs(Player.self.myTF.position.z - DoorTFs[i].position.z);
+                    maxDoorDis = Mathf.Abs(Player.self.myTF.position.z - DoorTFs[i].position.z);
                     tempI = i;
                 }
             }
