@@ -39,7 +39,7 @@ public class SceneModePoint : MonoBehaviour
     private bool isCreatingBoss;
 
     private ChapterMgr.Chapter curChapter;
-    private int tempI;
+    private int bossDoorI;
 
     private float waveDelayTime = 2;
     private bool isCanCreate = true;
@@ -369,7 +369,7 @@ public class SceneModePoint : MonoBehaviour
         if (BossI == 0)
         {
             float maxDoorDis = 0;
-            tempI = 0;
+            bossDoorI = 0;
 
             // The first boss takes the door farthest from the player along z. Because the test is
             // >=, a tie goes to the later door.
@@ -378,29 +378,29 @@ public class SceneModePoint : MonoBehaviour
                 if (Mathf.Abs(Player.self.myTF.position.z - DoorTFs[i].position.z) >= maxDoorDis)
                 {
                     maxDoorDis = Mathf.Abs(Player.self.myTF.position.z - DoorTFs[i].position.z);
-                    tempI = i;
+                    bossDoorI = i;
                 }
             }
 
-            height = DoorTFs[tempI].position.y;
+            height = DoorTFs[bossDoorI].position.y;
         }
         else
         {
             // Later bosses alternate between doors 0 and 1 and spawn at 1.3 times that door's
             // height, so at least two doors are needed.
-            tempI = (tempI == 0 ? 1 : 0);
-            height = DoorTFs[tempI].position.y * 1.3f;
+            bossDoorI = (bossDoorI == 0 ? 1 : 0);
+            height = DoorTFs[bossDoorI].position.y * 1.3f;
         }
 
         // The boss is placed 3 units from the door on the player's side. With the door at z 10 and
         // the player at z 4, it spawns at z 7.
-        if (Player.self.myTF.position.z - DoorTFs[tempI].position.z >= 0)
+        if (Player.self.myTF.position.z - DoorTFs[bossDoorI].position.z >= 0)
         {
-            return new Vector3(Player.self.myTF.position.x, height, DoorTFs[tempI].position.z + 3);
+            return new Vector3(Player.self.myTF.position.x, height, DoorTFs[bossDoorI].position.z + 3);
         }
         else
         {
-            return new Vector3(Player.self.myTF.position.x, height, DoorTFs[tempI].position.z - 3);
+            return new Vector3(Player.self.myTF.position.x, height, DoorTFs[bossDoorI].position.z - 3);
         }
     }
 
