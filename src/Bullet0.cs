@@ -296,12 +296,12 @@ public class Bullet0 : Bullet
         {
             case ForceType.RelativeSelf:        
                     // Rotates the configured force into this bullet's facing.
-                    return (thisTF.TransformDirection(forceV3));
+                    return thisTF.TransformDirection(forceV3);
             case ForceType.RandomZ:
                     // Only z is randomized, within ±forceV3.z. x and y stay fixed.
-                    return ((new Vector3(forceV3.x,forceV3.y,Random.Range(-forceV3.z,forceV3.z))));
+                    return new Vector3(forceV3.x,forceV3.y,Random.Range(-forceV3.z,forceV3.z));
             default:
-                    return (forceV3);
+                    return forceV3;
         }
     }
     /// <summary>
