@@ -45,7 +45,7 @@ public class Mars : Biont
                 {
                     // The IsName check keeps the flag from being set during the transition, while
                     // the previous state is still reporting its normalizedTime.
-                    if (!IsStartOver && curAnimatorStateInfo.normalizedTime >= (0.8f) && curAnimatorStateInfo.IsName("Start"))
+                    if (!IsStartOver && curAnimatorStateInfo.normalizedTime >= 0.8f && curAnimatorStateInfo.IsName("Start"))
                     {
                         IsStartOver = true;
                     }
