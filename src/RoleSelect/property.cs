@@ -99,7 +99,7 @@ namespace RoleSelect
             float currDefense = UiMgr.Self.PlayerProperty[curPlayerI].maxDefenseBase + UiMgr.Self.PlayerProperty[curPlayerI].DefenseAddWithLevel * curPlayerLevel;
             if (Data.self.isCurNew)//进化后的防御属性的改变
             {
-                currDefense = (float)(currDefense * 1.1f);
+                currDefense = currDefense * 1.1f;
             }
             Defense.fillAmount = currDefense / maxDefense;
 
