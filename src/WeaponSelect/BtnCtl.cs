@@ -207,7 +207,7 @@ namespace WeaponSelect
                     consumeLog.consumeItem = 3 + "_" + 47 + "_" + 5 + "_" +
                                               UiMgr.Self.weaponSelectPanel.weaponItemIds[this.curPlayerI].ItemId[this.curWeaponI] + "_" +
                                               Data.self._savePlayers[Data.self.curPlayerI].level + "_" + 1;
-                    consumeLog.uiPos = 3;
+                    consumeLog.uiPos = (int)LogUiPos.weaponUp;
                     Logment.self.setConsumeLog(consumeLog);
                 }
 
