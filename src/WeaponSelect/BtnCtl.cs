@@ -99,16 +99,16 @@ namespace WeaponSelect
 
 
 
-                int itemid0 =
+                int itemid =
                     UiMgr.Self.weaponSelectPanel.weaponItemIds[this.curPlayerI].ItemId[this.curWeaponI];
 
-                int type0 = 2;
+                int type = 2;
 
-                int consume0 = this.upGradeCost;
+                int consume = this.upGradeCost;
 
-                int weaponConsumeType0 = 3;
+                int weaponConsumeType = 3;
 
-                int itemid01 =
+                int itemid1 =
                     UiMgr.Self.weaponSelectPanel.weaponItemIds[this.curPlayerI].ItemId[this.curWeaponI];
 
 
@@ -117,10 +117,10 @@ namespace WeaponSelect
                 int Lv =
                     Data.self._savePlayers[this.curPlayerI].saveWeapons[
                         (int) Data.self._savePlayers[this.curPlayerI].weaponI].weaponLevel;
-                ConsumeLog consumeLog0 = new ConsumeLog(itemid0, type0, consume0, weaponConsumeType0, itemid01, Lv);
+                ConsumeLog consumeLog = new ConsumeLog(itemid, type, consume, weaponConsumeType, itemid1, Lv);
 
 
-                Logment.self.setConsumeLog(consumeLog0);
+                Logment.self.setConsumeLog(consumeLog);
 
                 ShowSuccess();
 
@@ -310,12 +310,12 @@ namespace WeaponSelect
 
                 int weaponConsumeType = 1;
  
-                int itemid0 =
+                int itemid1 =
                         UiMgr.Self.weaponSelectPanel.weaponItemIds[this.curPlayerI].ItemId[weaponI];
 
-                int type0 = 1;
+                int Lv = 1;
 
-                ConsumeLog consumeLog = new ConsumeLog(itemid, type, consume, weaponConsumeType, itemid0, type0);
+                ConsumeLog consumeLog = new ConsumeLog(itemid, type, consume, weaponConsumeType, itemid1, Lv);
 
 
                 Logment.self.setConsumeLog(consumeLog);
