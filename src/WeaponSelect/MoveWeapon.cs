@@ -190,15 +190,15 @@ namespace WeaponSelect {
         /// the material effects, and level 4 and above every effect.
         /// </summary>
         public void SetWeaponEffects() {
-            Transform transform = this.Weapons[this.curWeaponI];
+            Transform weapon = this.Weapons[this.curWeaponI];
             int weaponLevel = (int) Data.self._savePlayers[this.curPlayerI].saveWeapons[this.curWeaponI].weaponLevel;
-            transform.GetComponent<WeaponEffects>().ShowAllEffects(false);
+            weapon.GetComponent<WeaponEffects>().ShowAllEffects(false);
 
             if (!Data.self._savePlayers[this.curPlayerI].saveWeapons[this.curWeaponI].isHave)
-                transform.GetComponent<WeaponEffects>().ShowAllEffects(true);
+                weapon.GetComponent<WeaponEffects>().ShowAllEffects(true);
             if ((weaponLevel >= 2) && (weaponLevel < 4))
-                transform.GetComponent<WeaponEffects>().ShowMaterialEffects(true);
-            else if (weaponLevel >= 4) transform.GetComponent<WeaponEffects>().ShowAllEffects(true);
+                weapon.GetComponent<WeaponEffects>().ShowMaterialEffects(true);
+            else if (weaponLevel >= 4) weapon.GetComponent<WeaponEffects>().ShowAllEffects(true);
         }
 
         /// <summary>
