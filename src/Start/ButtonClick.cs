@@ -121,7 +121,7 @@ namespace Start
 			Data.self.SetPlayEffectAC (UiMgr.Self.uiBtnAudioClip [1]);
 		}
 
-		private void buttonMove(bool b)
+		private void buttonMove(bool isOpen)
 		{
 			int buttonSum = 0;
 			// Only active children are stacked, 75 units apart, below the parent. For example, the
@@ -129,9 +129,9 @@ namespace Start
 			for (int i = 0; i < buttonFather.childCount; i++) {
 				if (buttonFather.GetChild (i).gameObject.activeSelf) {
 					buttonSum++;
-					if (b) {
-						float x  = -buttonSum * 75;
-						buttonFather.GetChild (i).GetComponent<RectTransform> ().DOAnchorPos3D (new Vector3 (0, x, 0), intervalCreatTime);
+					if (isOpen) {
+						float y  = -buttonSum * 75;
+						buttonFather.GetChild (i).GetComponent<RectTransform> ().DOAnchorPos3D (new Vector3 (0, y, 0), intervalCreatTime);
 					}else
 					{
 						buttonFather.GetChild (i).GetComponent<RectTransform> ().DOAnchorPos3D (new Vector3 (0, 0, 0), intervalCreatTime);
