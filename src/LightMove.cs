@@ -11,7 +11,7 @@ public class LightMove : MonoBehaviour
     /// Five points: the path starts and ends at OriPos and visits its mirror images in x, in x and
     /// y, and in y.
     /// </summary>
-    private UnityEngine.Vector3[] ThreePos = new UnityEngine.Vector3[5];
+    private UnityEngine.Vector3[] PathPos = new UnityEngine.Vector3[5];
 
     private Tweener tweener;
 
@@ -21,27 +21,27 @@ public class LightMove : MonoBehaviour
     {
         GetPos();
         LightTF.DOKill();
-        LightTF.localPosition = ThreePos[0];
+        LightTF.localPosition = PathPos[0];
         LightTF.gameObject.SetActive(true);
         // Loops forever, one full lap every IntervalTime seconds. OriPos must be set before the
         // object is enabled.
-        LightTF.DOLocalPath(ThreePos, IntervalTime, PathType.Linear).SetLoops(-1, LoopType.Restart);
+        LightTF.DOLocalPath(PathPos, IntervalTime, PathType.Linear).SetLoops(-1, LoopType.Restart);
     }
 
     void GetPos()
     {
-        ThreePos[0] = OriPos;
+        PathPos[0] = OriPos;
 
-        ThreePos[1] = OriPos;
-        ThreePos[1].x = -OriPos.x;
+        PathPos[1] = OriPos;
+        PathPos[1].x = -OriPos.x;
 
-        ThreePos[2] = -OriPos;
-        ThreePos[2].z = OriPos.z;
+        PathPos[2] = -OriPos;
+        PathPos[2].z = OriPos.z;
 
-        ThreePos[3] = OriPos;
-        ThreePos[3].y = -OriPos.y;
+        PathPos[3] = OriPos;
+        PathPos[3].y = -OriPos.y;
 
-        ThreePos[4] = OriPos;
+        PathPos[4] = OriPos;
     }
 
     public void ShowLight()
