@@ -27,7 +27,7 @@ public class Btnmask : MonoBehaviour
     /// This is the index into lightMask for the current sweep. Each sweep visits every mask in
     /// order.
     /// </summary>
-    private int i, j;
+    private int maskI, j;
     float tempLightMoveTime;
 
     private void Start()
@@ -101,8 +101,8 @@ public class Btnmask : MonoBehaviour
                 // This hides one mask per intervalTime, using unscaled time.
                 if (Tool.unscaledTime > intervalCreatTime + intervalTime)
                 {
-                    lightMask[i].gameObject.SetActive(false);
-                    i++;
+                    lightMask[maskI].gameObject.SetActive(false);
+                    maskI++;
                     intervalCreatTime = Tool.unscaledTime;
                 }
             }
@@ -110,15 +110,15 @@ public class Btnmask : MonoBehaviour
             {
                 if (Tool.unscaledTime > intervalCreatTime + intervalTime)
                 {
-                    lightMask[i].gameObject.SetActive(true);
-                    i++;
+                    lightMask[maskI].gameObject.SetActive(true);
+                    maskI++;
                     intervalCreatTime = Tool.unscaledTime;
                 }
             }
 
             // The first full sweep switches to hiding. The second ends the cycle and starts the
             // idle wait.
-            if (i == lightMask.Length)
+            if (maskI == lightMask.Length)
             {
                 if (isShow)
                 {
@@ -128,7 +128,7 @@ public class Btnmask : MonoBehaviour
                 {
                     isShow = !isShow;
                 }
-                i = 0;
+                maskI = 0;
             }
         }
         else
