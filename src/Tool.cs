@@ -9,9 +9,9 @@ using System;
 public static class Tool
 {
     /// <summary>
-    /// This is the degrees-to-radians factor, the same as Mathf.Deg2Rad.
+    /// This is the degrees-to-radians factor.
     /// </summary>
-    static float angleToRadianConstant = 0.017453292f;
+    static float angleToRadianConstant = Mathf.Deg2Rad;
     #region 转职扩展方法
     /// <summary>
     /// These are copied from Time each frame by ToolUpdate. They stay stale or zero unless a
