@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 /// <summary>
 /// Projectile that waits delayTime, then flies forward and turns toward the nearest enemy.
@@ -9,7 +10,7 @@ public class ArcBullet : MonoBehaviour
     bool isCanFly;
     bool isCanTrack;
     Transform myTF;
-    public Biont targetTF;
+    [FormerlySerializedAs("targetTF")] public Biont targetBiont;
     public float FlySpeed;
     private void Awake()
     {
@@ -43,12 +44,12 @@ public class ArcBullet : MonoBehaviour
         {
             return;
         }
-        if (isCanTrack && targetTF != null)
+        if (isCanTrack && targetBiont != null)
         {
-            Quaternion lookQuat = Quaternion.LookRotation(targetTF.bodyCenterV3 - myTF.position, Vector3.up);
+            Quaternion lookQuat = Quaternion.LookRotation(targetBiont.bodyCenterV3 - myTF.position, Vector3.up);
             myTF.rotation = lookQuat;
             // A target that was deactivated ends the bullet rather than letting it keep chasing.
-            if (!targetTF.gameObject.activeSelf)
+            if (!targetBiont.gameObject.activeSelf)
             {
                 Pool.SetRecycleOrDestroy(this.gameObject);
             }
@@ -57,7 +58,7 @@ public class ArcBullet : MonoBehaviour
         {
             // The search sets isCanTrack even when no enemy is found. A null result then falls
             // back here and searches again next frame.
-            targetTF = getMinDistanceEnemy();
+            targetBiont = getMinDistanceEnemy();
         }
         myTF.Translate(Vector3.forward * Tool.deltaTime * FlySpeed);
     }

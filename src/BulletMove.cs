@@ -23,7 +23,7 @@ public class BulletMove : MonoBehaviour
     public float destroyTm;
 
     [NonSerialized]
-    public Biont selfTF;
+    public Biont ownerBiont;
     private bool isCanDestroy;
 
     #region 初始化
@@ -49,7 +49,7 @@ public class BulletMove : MonoBehaviour
     private void setMove()
     {
         // Dies with its owner, since later steps read the owner's position every frame.
-        if (selfTF.isDead)
+        if (ownerBiont.isDead)
         {
             Destroy(gameObject);
         }
@@ -89,14 +89,14 @@ public class BulletMove : MonoBehaviour
         }
         // Within one unit on z of the owner the destroy timer is scheduled; this check repeats
         // each frame, so it can be scheduled more than once.
-        if (Mathf.Abs(transform.position.z - selfTF.bodyCenterV3.z) < 1)
+        if (Mathf.Abs(transform.position.z - ownerBiont.bodyCenterV3.z) < 1)
         {
             this.SetCoroutine(() =>
             {
                 Destroy(gameObject);
             }, destroyTm);
         }
-        transform.position = Vector3.MoveTowards(transform.position, selfTF.bodyCenterV3, moveSpeed * Tool.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, ownerBiont.bodyCenterV3, moveSpeed * Tool.deltaTime);
     }
 
     private Vector3 getMoveDistance()
@@ -104,7 +104,7 @@ public class BulletMove : MonoBehaviour
         Vector3 moveDistanceV3 = BulletSteps[CurSkillStepI].moveDistance;
         // Any non-zero facing is treated as the mirrored side, so the z offset flips sign, e.g.
         // (0,1,3) becomes (0,1,-3).
-        if (selfTF.myTF.eulerAngles != Vector3.zero)
+        if (ownerBiont.myTF.eulerAngles != Vector3.zero)
         {
             moveDistanceV3 = new Vector3(moveDistanceV3.x, moveDistanceV3.y, -moveDistanceV3.z);
         }

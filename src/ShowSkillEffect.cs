@@ -113,7 +113,7 @@ public class ShowSkillEffect : MonoBehaviour
 
             BulletMove bulletMove = spawnObj.GetComponent<BulletMove>();
             // Bullets are given the Biont that fired them.
-            if (bulletMove != null) bulletMove.selfTF = this.biont;
+            if (bulletMove != null) bulletMove.ownerBiont = this.biont;
         }
     }
     Vector3 getTargetPosition()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 /// <summary>
 /// Flies forward at FlySpeed. Once it has a target, it turns each frame toward the target's body
@@ -8,7 +9,7 @@ public class TrackBullet : MonoBehaviour
 {
 
     private Transform myTF;
-    public Biont targetTF;
+    [FormerlySerializedAs("targetTF")] public Biont targetBiont;
     bool isCanTrack;
     float distance;
     public float FlySpeed;
@@ -34,12 +35,12 @@ public class TrackBullet : MonoBehaviour
             Pool.SetRecycleOrDestroy(gameObject);
             return;
         }
-        if (isCanTrack && targetTF != null)
+        if (isCanTrack && targetBiont != null)
         {
-            distance = Vector3.Distance(myTF.position, targetTF.myTF.position);
-            myTF.rotation = Quaternion.LookRotation(targetTF.bodyCenterV3 - myTF.position, Vector3.up);
+            distance = Vector3.Distance(myTF.position, targetBiont.myTF.position);
+            myTF.rotation = Quaternion.LookRotation(targetBiont.bodyCenterV3 - myTF.position, Vector3.up);
             // An inactive target also recycles the bullet, but this frame's move still runs.
-            if (!targetTF.gameObject.activeSelf)
+            if (!targetBiont.gameObject.activeSelf)
             {
                 Pool.SetRecycleOrDestroy(gameObject);
             }
@@ -48,7 +49,7 @@ public class TrackBullet : MonoBehaviour
         {
             // This searches every frame until a target is found. A null result, such as an empty
             // enemy list, leads to another search on the next frame.
-            targetTF = getMinDistanceEnemy();
+            targetBiont = getMinDistanceEnemy();
         }
         myTF.Translate(Vector3.forward * Tool.deltaTime * FlySpeed);
     }
