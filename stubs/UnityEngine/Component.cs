@@ -22,19 +22,19 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool enabled0 = true, live;
+        internal bool enabledSelf = true, live;
 
         public bool enabled
         {
-            get { return enabled0; }
-            set { if (enabled0 == value) return; enabled0 = value; if (go != null) go.Wake(); }
+            get { return enabledSelf; }
+            set { if (enabledSelf == value) return; enabledSelf = value; if (go != null) go.Wake(); }
         }
         public bool isActiveAndEnabled { get { return live; } }
 
         // OnEnable / OnDisable when enabled && activeInHierarchy changes
         internal void Refresh()
         {
-            bool want = enabled0 && !destroyed && go.activeInHierarchy;
+            bool want = enabledSelf && !destroyed && go.activeInHierarchy;
             if (want == live) return;
             live = want;
             FrameLoop.Call(this, want ? "OnEnable" : "OnDisable");

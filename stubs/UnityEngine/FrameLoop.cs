@@ -107,7 +107,7 @@ namespace UnityEngine
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 foreach (Component c in go.components.ToArray()) DestroyNow(c);
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                go.transform.parent0 = null;
+                go.transform.parentTransform = null;
                 objects.Remove(go);
                 go.destroyed = true;
             }

@@ -7,7 +7,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
-        internal bool activeSelf0 = true, keep;
+        internal bool selfActive = true, keep;
         Transform tf;
 
         public int layer;
@@ -31,13 +31,13 @@ namespace UnityEngine
 
         public Transform transform { get { return tf; } }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return activeSelf0; } }
-        public bool activeInHierarchy { get { return activeSelf0 && !destroyed && (tf.parent == null || tf.parent.gameObject.activeInHierarchy); } }
+        public bool activeSelf { get { return selfActive; } }
+        public bool activeInHierarchy { get { return selfActive && !destroyed && (tf.parent == null || tf.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
         {
-            if (activeSelf0 == value) return;
-            activeSelf0 = value;
+            if (selfActive == value) return;
+            selfActive = value;
             Wake();
         }
 

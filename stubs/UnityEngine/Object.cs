@@ -66,7 +66,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(src.name, src.transform is RectTransform);
-            go.activeSelf0 = src.activeSelf;
+            go.selfActive = src.activeSelf;
             go.layer = src.layer;
             go.tag = src.tag;
             map[src] = go;
@@ -86,7 +86,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(to, Remap(f.GetValue(from), map, 0));
-            if (from is Behaviour b) ((Behaviour)to).enabled0 = b.enabled;
+            if (from is Behaviour b) ((Behaviour)to).enabledSelf = b.enabled;
         }
 
         // references into the tree point at the clones; arrays, lists and [Serializable] classes are copied (7 levels, as the engine)

@@ -9,29 +9,29 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal List<Transform> children = new List<Transform>();
-        internal Transform parent0;
+        internal Transform parentTransform;
 
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return parent0; } set { SetParent(value, true); } }
-        public Transform root { get { return parent0 == null ? this : parent0.root; } }
+        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
 
         public Vector3 position
         {
-            get { return parent0 == null ? localPosition : parent0.position + localPosition; }
-            set { localPosition = parent0 == null ? value : value - parent0.position; }
+            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
+            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
         public Quaternion rotation
         {
-            get { return parent0 == null ? localRotation : parent0.rotation * localRotation; }
-            set { localRotation = parent0 == null ? value : Quaternion.Inverse(parent0.rotation) * value; }
+            get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale { get { return parent0 == null ? localScale : Vector3.Scale(parent0.lossyScale, localScale); } }
+        public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
@@ -40,8 +40,8 @@ namespace UnityEngine
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
-            if (parent0 != null) parent0.children.Remove(this);
-            parent0 = p;
+            if (parentTransform != null) parentTransform.children.Remove(this);
+            parentTransform = p;
             if (p != null) p.children.Add(this);
             if (worldPositionStays) { position = pos; rotation = rot; }
             go.Wake();
@@ -63,12 +63,12 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public int GetSiblingIndex() { return parent0 == null ? 0 : parent0.children.IndexOf(this); }
+        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
-            if (parent0 == null) return;
-            parent0.children.Remove(this);
-            parent0.children.Insert(Mathf.Clamp(index, 0, parent0.children.Count), this);
+            if (parentTransform == null) return;
+            parentTransform.children.Remove(this);
+            parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
         }
 
         public void Translate(Vector3 v) { Translate(v, Space.Self); }
@@ -78,9 +78,9 @@ namespace UnityEngine
         // the object gets a RectTransform in place of this one (AddComponent<RectTransform>)
         internal RectTransform ToRect()
         {
-            var r = new RectTransform { go = go, awoken = true, parent0 = parent0, children = children, localPosition = localPosition, localRotation = localRotation, localScale = localScale };
-            if (parent0 != null) parent0.children[parent0.children.IndexOf(this)] = r;
-            foreach (Transform c in children) c.parent0 = r;
+            var r = new RectTransform { go = go, awoken = true, parentTransform = parentTransform, children = children, localPosition = localPosition, localRotation = localRotation, localScale = localScale };
+            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = r;
+            foreach (Transform c in children) c.parentTransform = r;
             go.components[go.components.IndexOf(this)] = r;
             destroyed = true;
             return r;
