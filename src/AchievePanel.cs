@@ -665,10 +665,10 @@ public class AchievePanel : MonoBehaviour
             case "0":
                 // This adds the requested count to the current passed-chapter index and caps the
                 // result at 29. Example: 27 + 5 gives 32, which is clamped to 29.
-                int num1 = (int)Data.self.savePassChapterI;
-                num1 += int.Parse(data[2]);
-                num1 = num1 <= 29 ? num1 : 29;
-                Data.self.savePassChapterI = num1;
+                int passChapterI = (int)Data.self.savePassChapterI;
+                passChapterI += int.Parse(data[2]);
+                passChapterI = passChapterI <= 29 ? passChapterI : 29;
+                Data.self.savePassChapterI = passChapterI;
                 this.showSendAchieve(achieveType.Chapter, 0, 0, 0);
                 break;
             case "1":
@@ -676,11 +676,11 @@ public class AchievePanel : MonoBehaviour
                 // passed-chapter index. It never lowers existing progress and is capped at 29.
                 // Example: an input of 10 stores 8 when the current index is below 8; an input of
                 // 40 stores 29.
-                int num2 = int.Parse(data[2]);
-                num2 -= 2;
-                num2 = num2 >= (int)Data.self.savePassChapterI ? num2 : (int)Data.self.savePassChapterI;
-                num2 = num2 <= 29 ? num2 : 29;
-                Data.self.savePassChapterI = num2;
+                int targetPassI = int.Parse(data[2]);
+                targetPassI -= 2;
+                targetPassI = targetPassI >= (int)Data.self.savePassChapterI ? targetPassI : (int)Data.self.savePassChapterI;
+                targetPassI = targetPassI <= 29 ? targetPassI : 29;
+                Data.self.savePassChapterI = targetPassI;
                 this.showSendAchieve(achieveType.Chapter, 0, 0, 1);
                 break;
             default:
