@@ -1,5 +1,4 @@
 using UnityEngine;
-using GamePanel;
 using UnityEngine.UI;
 namespace GamePanel
 {

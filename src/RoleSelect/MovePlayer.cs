@@ -231,7 +231,7 @@ namespace RoleSelect
                 int temp = UnityEngine.Random.Range(1, 10);
                 if (temp <= 6)
                     return true;
-                return false; ;
+                return false;
             }
             //已经获得且买过了显示进化  
             return true;
